@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public enum ColorValues { R, G, B, A, Hue, Saturation, Value }
