@@ -416,9 +416,9 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
             gameStatusPanelGO.SetActive(false);
         }
         else
-        if (myData.typeOfGameIdx == (int)MyData.TYPE_OF_GAME.GENERAL
-            || myData.typeOfGameIdx == (int)MyData.TYPE_OF_GAME.FORMULA
-            || myData.typeOfGameIdx == (int)MyData.TYPE_OF_GAME.NUMBERLINE) {
+        if (myData.typeOfGameIdx == (int)MyData.TYPE_OF_GAME.RANDOMSEED
+            || myData.typeOfGameIdx == (int)MyData.TYPE_OF_GAME.NOTARGETVALUE
+            || myData.typeOfGameIdx == (int)MyData.TYPE_OF_GAME.FREE_TRAINING) {
             currentGame = new GameGeneral(this);
             guideStatusPanelGO.SetActive(false);
             gameStatusPanelGO.SetActive(true);

@@ -1,5 +1,6 @@
 public enum GAME_STATUS
 {
+    NONE,            // noch kein Spiel: Anfangszustand bis zum Login
     LOGIN,           // Auswahl eines ThemenFeldes   Anmeldung/registrierung/gast/abmelden/sprachenauswahl etc...
     INIT_GAME,       // Initialisierung des Spiels  -> START
     START,           // es startet ein neues Spiel   -> GAME

@@ -36,11 +36,11 @@ class GameGeneral : AbstractGame {
     }
 
     /// <summary>
-    /// Only DEFAULT and NOTARGETVALUE have a code; FREE_TRAINING yields null, which then goes out
+    /// Only RANDOMSEED and NOTARGETVALUE have a code; FREE_TRAINING yields null, which then goes out
     /// as task_type.
     /// </summary>
     string getTaskType() {
-        if (typeOfGame == MyData.TYPE_OF_GAME.DEFAULT)
+        if (typeOfGame == MyData.TYPE_OF_GAME.RANDOMSEED)
             return MyData.GameCodeByUsedNumbers[myData.usedNumbersIdx];
         else if (MyData.TYPE_OF_GAME.NOTARGETVALUE == typeOfGame)
             return "NTV";
@@ -60,8 +60,8 @@ class GameGeneral : AbstractGame {
         }
         d.Add("s", seedCenteredSet);
         Debug.Log("seedCenteredSet:" + MyUtil.EnumToString(seedCenteredSet));
-        // Only DEFAULT carries a target value; other modes send only the target cell position.
-        if (typeOfGame == MyData.TYPE_OF_GAME.DEFAULT)
+        // Only RANDOMSEED carries a target value; other modes send only the target cell position.
+        if (typeOfGame == MyData.TYPE_OF_GAME.RANDOMSEED)
             d.Add("t", new Vector3IntComp(targetCellCoord.x - fieldCenter.x, targetCellCoord.y - fieldCenter.y, targetValue));
         else
             d.Add("t", new Vector2IntComp(targetCellCoord.x - fieldCenter.x, targetCellCoord.y - fieldCenter.y));
@@ -69,9 +69,9 @@ class GameGeneral : AbstractGame {
     }
 
     void sendeTaskToServer(MyData.TYPE_OF_GAME typeOfGame, List<Vector2Int> seedCellCoordLst, Vector2Int targetCellCoord, int targetValue, Vector2Int fieldCenter, string solutionAsStr) {
-        // Only DEFAULT tasks are sent. In other modes currentTaskAsDict stays null, and
+        // Only RANDOMSEED tasks are sent. In other modes currentTaskAsDict stays null, and
         // sendSaveSolution serializes that null.
-        if (typeOfGame == MyData.TYPE_OF_GAME.DEFAULT) {
+        if (typeOfGame == MyData.TYPE_OF_GAME.RANDOMSEED) {
             Debug.Log("sendeTaskToServer:" + typeOfGame + ", SEED:" + MyUtil.EnumToString(seedCellCoordLst) + ", TARGET:" + targetCellCoord + ", VAL:" + targetValue
                 + ", SOLUTION:" + solutionAsStr + ", CENTER: " + fieldCenter);
             currentTaskAsDict = getTaskAsDict(seedCellCoordLst, fieldCenter, targetCellCoord, targetValue);

@@ -57,7 +57,7 @@ public class MenuContainer : MonoBehaviour
 
     public GameObject MenuButtonGO;
 
-    private MyData.SESSION_STATUS initializedSessionStatus = MyData.SESSION_STATUS.NONE;
+    private MyData.SESSION_STATUS initializedSessionStatus = MyData.SESSION_STATUS.NULL;
     private GameObject previousActiveMenu = null;
 
     private ArithmeticConstructorGameController getCtrl()
@@ -86,7 +86,7 @@ public class MenuContainer : MonoBehaviour
         MyData myData = MyData.getMyData();
         // Rebuilds only on first call, on force, or when the session status changed since the last
         // build, because layout depends on START versus in-game.
-        if (force || MyData.SESSION_STATUS.NONE == initializedSessionStatus || initializedSessionStatus != myData.SessionStatus)
+        if (force || MyData.SESSION_STATUS.NULL == initializedSessionStatus || initializedSessionStatus != myData.SessionStatus)
         {
             ctrl = this.GameControllerGO.GetComponent<ArithmeticConstructorGameController>();
             ipanel = this.InfosPanelGO.GetComponent<InfosPanel>();

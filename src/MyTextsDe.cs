@@ -1,4 +1,3 @@
-using Start;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Start;
 
 /// <summary>
 /// Holds the English interface strings. The field names mirror the German class one to one, so a
