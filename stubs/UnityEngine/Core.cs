@@ -154,13 +154,14 @@ namespace UnityEngine
             Collect(this, includeInactive, r, false);
             return r.ToArray();
         }
-        private static bool Collect<T>(GameObject go, bool includeInactive, List<T> r, bool firstOnly)
+        // The object asked is always searched; below it, only children that are active themselves.
+        private static bool Collect<T>(GameObject go, bool includeInactive, List<T> r, bool firstOnly, bool root = true)
         {
-            if (!includeInactive && !go.activeInHierarchy) return false;
+            if (!includeInactive && !root && !go.activeSelf) return false;
             foreach (var c in go.comps)
                 if (c is T t) { r.Add(t); if (firstOnly) return true; }
             foreach (var ch in go.transform.children)
-                if (Collect(ch.go, includeInactive, r, firstOnly) && firstOnly) return true;
+                if (Collect(ch.go, includeInactive, r, firstOnly, false) && firstOnly) return true;
             return false;
         }
         public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
