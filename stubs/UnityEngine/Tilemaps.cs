@@ -34,7 +34,7 @@ namespace UnityEngine
     // Rectangular grid, no rotation; cell (0,0,0) starts at the grid's position.
     public class Grid : Behaviour
     {
-        public Vector3 cellSize = new Vector3(1, 1, 1);
+        public Vector3 cellSize = new Vector3(1, 1, 0); // as in Unity: cells have no depth
 
         public Vector3Int WorldToCell(Vector3 world)
         {
