@@ -108,7 +108,9 @@ public static class Commands
                     type(find(parts[1]), parts.Length > 2 ? parts[2] : "");
                     break;
                 case "select":
-                    find(parts[1]).GetComponent<TMP_Dropdown>().value = int.Parse(parts[2]);
+                    TMP_Dropdown dd = find(parts[1]).GetComponent<TMP_Dropdown>();
+                    dd.value = int.Parse(parts[2]);
+                    dd.Hide();
                     break;
                 case "toggle":
                     find(parts[1]).GetComponent<Toggle>().isOn = parts[2] == "on";

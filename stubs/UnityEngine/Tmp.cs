@@ -95,6 +95,20 @@ namespace TMPro
             captionText.text = m_Options.Count > 0 && m_Value >= 0 && m_Value < m_Options.Count ? m_Options[m_Value].text ?? "" : "";
         }
 
+        // As in Unity: a click opens the list, a new child "Dropdown List" of the dropdown; picking an option closes it.
+        private GameObject m_Dropdown;
+        public void Show()
+        {
+            if (m_Dropdown != null) return;
+            m_Dropdown = new GameObject("Dropdown List", typeof(RectTransform));
+            m_Dropdown.transform.SetParent(transform, false);
+        }
+        public void Hide()
+        {
+            if (m_Dropdown != null) Destroy(m_Dropdown);
+            m_Dropdown = null;
+        }
+
         public void ClearOptions()
         {
             m_Options.Clear();
