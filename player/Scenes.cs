@@ -23,6 +23,15 @@ public static class Scenes
             case "ArithmeticConstructor":
                 buildArithmeticConstructor();
                 break;
+            case "Settings":
+                buildSettings();
+                break;
+            case "Tilemap":
+                buildTilemap();
+                break;
+            case "TextProbe":
+                buildTextProbe();
+                break;
             case "EndScreen":
                 break;
             default:
@@ -454,5 +463,115 @@ public static class Scenes
         gom.goalFindNumberChainTxt70GO = tmp("GoalFindNumberChainTxt70", p[7], 0, 0.66f, 1, 1);
         gom.set8InGreenCellTxt71GO = tmp("Set8InGreenCellTxt71", p[7], 0, 0.33f, 1, 0.66f);
         gom.solutionTxt72GO = tmp("SolutionTxt72", p[7], 0, 0, 1, 0.33f);
+    }
+
+    // ---------- the Settings scene ----------
+
+    /// <summary>
+    /// A row of the settings list: anchored at the list's top, UiPositionController stacks the rows.
+    /// </summary>
+    private static GameObject row(string name, GameObject list, float height)
+    {
+        GameObject g = ui(name, list, 0, 1, 1, 1);
+        RectTransform rt = (RectTransform)g.transform;
+        rt.pivot = new Vector2(0.5f, 1);
+        rt.sizeDelta = new Vector2(0, height);
+        return g;
+    }
+
+    /// <summary>
+    /// A dropdown row with its three children as in Unity (caption, arrow, the template it opens).
+    /// </summary>
+    private static TMP_Dropdown rowDropdown(string name, GameObject list, string captionName, params string[] options)
+    {
+        GameObject g = row(name, list, 150);
+        g.AddComponent<Image>();
+        TMP_Dropdown dd = g.AddComponent<TMP_Dropdown>();
+        dd.captionText = tmp(captionName, g, 0, 0, 0.9f, 1).GetComponent<TextMeshProUGUI>();
+        image("Arrow", g, 0.9f, 0, 1, 1);
+        ui("Template", g, 0, -3, 1, 0, false);
+        dd.AddOptions(new List<string>(options));
+        return dd;
+    }
+
+    private static void buildSettings()
+    {
+        GameObject canvas = ui("Canvas", null, 0, 0, 1, 1);
+        SettingsController sc = go("SettingsController").AddComponent<SettingsController>();
+
+        // taller than the screen: its last rows are reached by dragging the list up
+        GameObject list = ui("SettingsList", canvas, 0.1f, 0, 0.9f, 1);
+        UiPositionController upc = list.AddComponent<UiPositionController>();
+        upc.highestElementGO = row("TextTypeOfGame", list, 150);
+        upc.highestElementGO.AddComponent<TextMeshProUGUI>();
+        TMP_Dropdown dd = rowDropdown("DropdownTypeOfGame", list, "LabelTypeOfGame");
+        dd.onValueChanged.AddListener(v => sc.typeOfGameChosen());
+        sc.typeOfGameGO = dd.gameObject;
+        sc.typeOfGameLabelGO = dd.captionText.gameObject;
+        dd = rowDropdown("DropdownBlockedLastTaskCnt", list, "LabelBlockedLastTaskCnt", "none", "3", "5", "10", "20");
+        dd.onValueChanged.AddListener(v => sc.blockedLastTaskCntChosen());
+        sc.blockedLastTaskCntGO = dd.gameObject;
+        sc.blockedLastTaskCntLabelGO = dd.captionText.gameObject;
+        GameObject curv = row("InputCurvatureFrom", list, 150);
+        curv.AddComponent<TMP_InputField>().onEndEdit.AddListener(t => sc.saveCurvFrom());
+        curv = row("InputCurvatureTo", list, 150);
+        curv.AddComponent<TMP_InputField>().onEndEdit.AddListener(t => sc.saveCurvTo());
+        upc.lowestElementGO = row("ButtonPlay", list, 150);
+        upc.lowestElementGO.AddComponent<Button>().onClick.AddListener(sc.Play);
+    }
+
+    // ---------- the Tilemap scene ----------
+
+    private static Grid tilemapGrid(string name)
+    {
+        GameObject g = go(name);
+        Grid grid = g.AddComponent<Grid>();
+        go("Tilemap", g).AddComponent<UnityEngine.Tilemaps.Tilemap>();
+        return grid;
+    }
+
+    private static UnityEngine.Tilemaps.Tile tile(string spriteName)
+    {
+        UnityEngine.Tilemaps.Tile t = ScriptableObject.CreateInstance<UnityEngine.Tilemaps.Tile>();
+        t.sprite = new Sprite(spriteName);
+        return t;
+    }
+
+    private static void buildTilemap()
+    {
+        GameObject cameraGO = go("Main Camera");
+        Camera cam = cameraGO.AddComponent<Camera>();
+        cam.orthographic = true;
+        cam.orthographicSize = 6;
+        cameraGO.transform.position = new Vector3(0, -1, -10);
+
+        GameController gc = go("GameController").AddComponent<GameController>();
+        gc.fldW = 10;
+        gc.fldH = 8;
+        // the field's cells around (0,0); the strip two rows below it, wider than the screen
+        gc.playFieldGrid = tilemapGrid("PlayFieldGrid");
+        UnityEngine.Tilemaps.Tilemap field = gc.playFieldGrid.GetComponentInChildren<UnityEngine.Tilemaps.Tilemap>();
+        UnityEngine.Tilemaps.Tile blank = tile("blank");
+        for (int x = -gc.fldW / 2; x < gc.fldW / 2; x++)
+            for (int y = -gc.fldH / 2; y < gc.fldH / 2; y++)
+                field.SetTile(new Vector3Int(x, y, 0), blank);
+        gc.chooseNumberGrid = tilemapGrid("ChooseNumberGrid");
+        UnityEngine.Tilemaps.Tilemap strip = gc.chooseNumberGrid.GetComponentInChildren<UnityEngine.Tilemaps.Tilemap>();
+        for (int n = -20; n <= 20; n++)
+            strip.SetTile(new Vector3Int(n, -(gc.fldH / 2) - 2, 0), tile("" + n));
+        gc.draggingSpriteGO = go("DraggingSprite");
+        gc.draggingSpriteGO.AddComponent<SpriteRenderer>();
+    }
+
+    // ---------- the TextProbe scene ----------
+
+    private static void buildTextProbe()
+    {
+        GameObject cameraGO = go("Main Camera");
+        Camera cam = cameraGO.AddComponent<Camera>();
+        cam.orthographic = true;
+        cam.orthographicSize = GameObjectUtil.MAX_CAMERA_SIZE;
+        cameraGO.transform.position = new Vector3(0, 0, -10);
+        go("TextProbeController").AddComponent<TextProbeController>();
     }
 }
