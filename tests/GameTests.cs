@@ -205,4 +205,125 @@ public class GameTests
             Assert.Equal(0, g.Rules.getMoveCount());
         }
     }
+
+    /// <summary>
+    /// An empty field far from the task, for placing numbers by hand.
+    /// </summary>
+    private static SpriteBlockManager emptyField(TestGame g)
+    {
+        g.Ctr.fieldMan.Cleanup();
+        return g.Ctr.fieldMan;
+    }
+
+    [Fact]
+    public void CellIsCertainFromTheEndOfALineAndFromItsMiddle()
+    {
+        using (TestGame g = new TestGame().StartGame())
+        {
+            SpriteBlockManager f = emptyField(g);
+            ArithmeticConstructorRules rul = g.Rules;
+            SpriteWithText c;
+            int v, type;
+            f.get(10, 10).setValue(2);
+            f.get(11, 10).setValue(3);
+            Assert.Equal(ArithmeticConstructorRules.CELL_STATUS.CERTAIN_TO_FILL, rul.checkOneLineValue3(10, 10, 1, 0, out v, out c, out type));
+            Assert.Equal(5, v);
+            Assert.Same(f.get(12, 10), c);
+            Assert.Equal(ArithmeticConstructorRules.CELL_STATUS.CERTAIN_TO_FILL, rul.checkOneLineValue3(11, 10, -1, 0, out v, out c, out type));
+            Assert.Equal(1, v);
+            Assert.Equal(ArithmeticConstructorRules.CELL_STATUS.FREE_TO_FILL, rul.checkOneLineValue3(12, 10, 1, 0, out v, out c, out type));
+
+            f.get(10, 20).setValue(2);
+            f.get(10, 22).setValue(7);
+            Assert.Equal(ArithmeticConstructorRules.CELL_STATUS.CERTAIN_TO_FILL, rul.checkOneLineValue2(10, 20, 0, 1, out v, out c, out type));
+            Assert.Equal(5, v);
+            Assert.Equal(1, type);
+            f.get(10, 19).setValue(3);
+            Assert.Equal(ArithmeticConstructorRules.CELL_STATUS.CERTAIN_TO_FILL, rul.checkOneLineValue2(10, 20, 0, 1, out v, out c, out type));
+            Assert.Equal(5, v);
+            Assert.Equal(2, type);
+
+            Assert.Equal(GAME_STATUS.MOVE_OK, rul.doMove(12, 10, 5));
+            Assert.Equal("(-9,-9)(-8,-9)", f.get(12, 10).getStrAttr("source"));
+        }
+    }
+
+    [Fact]
+    public void TwoLinesThatDisagreeMakeAConflictThatIsRefusedWithoutError()
+    {
+        using (TestGame g = new TestGame().StartGame())
+        {
+            SpriteBlockManager f = emptyField(g);
+            ArithmeticConstructorRules rul = g.Rules;
+            SpriteWithText c;
+            int v, type;
+            f.get(10, 10).setValue(2);
+            f.get(11, 10).setValue(3);
+            f.get(12, 8).setValue(1);
+            f.get(12, 9).setValue(1);
+            rul.setReadonlyForNeighbourgood(12, 9);
+            Assert.True(f.get(12, 10).containsIntAttr("conflict"));
+            Assert.Equal(MyData.getMyData().ConflictCellColor, f.get(12, 10).getColor());
+            Assert.Equal(GAME_STATUS.MOVE_NOT_ALLOWED, rul.doMove(12, 10, 5));
+            Assert.Equal(0, rul.getErrorCount());
+
+            f.get(10, 20).setValue(2);
+            f.get(10, 22).setValue(7);
+            f.get(10, 19).setValue(4);
+            Assert.Equal(ArithmeticConstructorRules.CELL_STATUS.CONFLICT, rul.checkOneLineValue2(10, 20, 0, 1, out v, out c, out type));
+        }
+    }
+
+    [Fact]
+    public void NumberBelowTheChosenRangeIsUnusable()
+    {
+        using (TestGame g = new TestGame().StartGame())
+        {
+            SpriteBlockManager f = emptyField(g);
+            ArithmeticConstructorRules rul = g.Rules;
+            SpriteWithText c;
+            int v, type;
+            f.get(10, 10).setValue(1);
+            f.get(11, 10).setValue(1);
+            MyData.getMyData().usedNumbersIdx = 1;
+            Assert.Equal(ArithmeticConstructorRules.CELL_STATUS.CERTAIN_TO_FILL, rul.checkOneLineValue3(11, 10, -1, 0, out v, out c, out type));
+            Assert.Equal(0, v);
+            MyData.getMyData().usedNumbersIdx = 2;
+            Assert.Equal(ArithmeticConstructorRules.CELL_STATUS.UNUSABLE, rul.checkOneLineValue3(11, 10, -1, 0, out v, out c, out type));
+            rul.setReadonlyForNeighbourgood(11, 10);
+            Assert.True(f.get(9, 10).containsIntAttr("negativ"));
+        }
+    }
+
+    [Fact]
+    public void GeneratorMeetsEachComplexityLevelsCriteria()
+    {
+        float[,] curvature = { { 0, 4 }, { 0, 4 }, { 0, 4 }, { 1.25f, 3 }, { 1.25f, 3.5f }, { 1.5f, 3.5f }, { 1.75f, 3.5f }, { 2, 3.5f }, { 2, 4 } };
+        using (TestGame g = new TestGame().StartGame())
+        {
+            MyData md = MyData.getMyData();
+            for (int level = 0; level <= 8; level++)
+            {
+                md.gameComplexityIdx = level;
+                md.saveMyData();
+                g.Run("click GameController.initGame");
+                for (int tries = 0; tries < 3 && g.Ctr.getStatus() == GAME_STATUS.NO_TASK_GENERATED; tries++)
+                    g.Run("click GameController.initGame");
+                ArithmeticConstructorRules rul = g.Rules;
+                SpriteWithText target = g.Ctr.fieldMan.get(rul.targetCellCoord);
+                string solution = target.getStrAttr("solution");
+                Assert.Equal(level + 1, solution.Split("],[").Length);
+                float curv = target.getFloatAttr("avg_curvature");
+                Assert.InRange(curv, curvature[level, 0], curvature[level, 1]);
+                if (level >= 5)
+                    Assert.InRange(rul.targetValue, 0, 99);
+                if (level >= 2)
+                {
+                    target.setIntAttr("certain_value", rul.targetValue);
+                    Assert.False(rul.isDirectSolution(target));
+                    target.removeIntAttr("certain_value");
+                }
+            }
+        }
+    }
 }
