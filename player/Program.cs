@@ -237,8 +237,8 @@ public static class Commands
     }
 
     /// <summary>
-    /// What the screen shows now: UI texts, numbered or differently coloured sprites, tiles, the
-    /// focused object and the camera's size.
+    /// What the screen shows now: UI texts, pictures (images without children), numbered or
+    /// differently coloured sprites, tiles, the focused object and the camera's size.
     /// </summary>
     private static void show(TextWriter output)
     {
@@ -255,6 +255,13 @@ public static class Commands
             Text txt = go.GetComponent<Text>();
             if (txt != null && !string.IsNullOrEmpty(txt.text))
                 output.WriteLine("text " + go.name + ": " + txt.text);
+            Image img = go.GetComponent<Image>();
+            if (img != null && go.transform.childCount == 0 && input == null)
+            {
+                Vector3[] corners = new Vector3[4];
+                ((RectTransform)go.transform).GetWorldCorners(corners);
+                output.WriteLine("image " + go.name + " " + img.color + " at (" + Mathf.RoundToInt((corners[0].x + corners[2].x) / 2) + ", " + Mathf.RoundToInt((corners[0].y + corners[2].y) / 2) + ")");
+            }
         }
         foreach (IGrouping<Transform, SpriteRenderer> siblings in all.Select(go => go.GetComponent<SpriteRenderer>())
                      .Where(sr => sr != null).GroupBy(sr => sr.transform.parent))
