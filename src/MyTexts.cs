@@ -461,6 +461,8 @@ internal class MyTexts {
             TextTheNoteArr = me.TextTheNoteArr;
             TextForward = me.TextForward;
             TextBackward = me.TextBackward;
+            TextYouCompletedTheInitialTrainingCourse = me.TextYouCompletedTheInitialTrainingCourse;
+            TextClickUpperRightCornerForChooseAndStartAGame = me.TextClickUpperRightCornerForChooseAndStartAGame;
             TextThanksForPlaying = me.TextThanksForPlaying;
         } else if ("de".Equals(lang)) {
             MyTextsDe me = new MyTextsDe();
@@ -604,6 +606,8 @@ internal class MyTexts {
             TextTheNoteArr = me.TextTheNoteArr;
             TextForward = me.TextForward;
             TextBackward = me.TextBackward;
+            TextYouCompletedTheInitialTrainingCourse = me.TextYouCompletedTheInitialTrainingCourse;
+            TextClickUpperRightCornerForChooseAndStartAGame = me.TextClickUpperRightCornerForChooseAndStartAGame;
             TextThanksForPlaying = me.TextThanksForPlaying;
         } else {
             // This else also serves as the fallback for unrecognised or missing language codes, so
@@ -749,6 +753,8 @@ internal class MyTexts {
             TextTheNoteArr = me.TextTheNoteArr;
             TextForward = me.TextForward;
             TextBackward = me.TextBackward;
+            TextYouCompletedTheInitialTrainingCourse = me.TextYouCompletedTheInitialTrainingCourse;
+            TextClickUpperRightCornerForChooseAndStartAGame = me.TextClickUpperRightCornerForChooseAndStartAGame;
             TextThanksForPlaying = me.TextThanksForPlaying;
         }
         // init() has to run after the branch above. Dictionary.Add stores the string reference
