@@ -418,41 +418,42 @@ public static class Scenes
 
         GameObject guidePanels = ui("GuidePanels", canvas, 0, 0, 1, 1, false);
         ctr.GuidePanelsGO = guidePanels;
-        gom.HighGuidePanelGO = ui("HighGuidePanel", guidePanels, 0, 0.7f, 1, 0.88f);
+        gom.HighGuidePanelGO = ui("HighGuidePanel", guidePanels, 0, 0, 1, 1);
         gom.GuidePanelGOArr = new GameObject[9];
         for (int i = 0; i < 9; i++)
         {
             gom.GuidePanelGOArr[i] = ui("GuidePanel" + i, gom.HighGuidePanelGO, 0, 0, 1, 1, false);
         }
         GameObject[] p = gom.GuidePanelGOArr;
-        // texts sit on the panel of their phase; pictures are blank images
-        gom.thisIsAPlayFieldTxt00GO = tmp("ThisIsAPlayFieldTxt00", p[0], 0, 0, 1, 1);
-        gom.welcomeTxt01GO = tmp("WelcomeTxt01", guidePanels, 0.05f, 0.5f, 0.95f, 0.7f);
-        gom.catGO02 = image("Cat02", guidePanels, 0, 0.15f, 0.3f, 0.5f);
-        gom.thisIsAStartConfigSeedTxt10GO = tmp("ThisIsAStartConfigSeedTxt10", p[1], 0, 0, 1, 1);
-        gom.thereCanBeVariousSeedTxt11GO = tmp("ThereCanBeVariousSeedTxt11", p[1], 0, 0, 1, 1);
-        gom.task1Txt2000GO = tmp("Task1Txt2000", p[2], 0, 0.5f, 1, 1);
-        gom.canAddNewNumbersTxt211GO = tmp("CanAddNewNumbersTxt211", p[2], 0, 0, 1, 0.5f);
-        gom.toDoItPullThemFromHereTxt212GO = tmp("ToDoItPullThemFromHereTxt212", p[2], 0, 0, 1, 0.5f);
-        gom.theseAreNegativeNumbersTxt22GO = tmp("TheseAreNegativeNumbersTxt22", p[2], 0, 0, 0.5f, 0.5f);
-        gom.ifNeedMoveTheStripeTxt23GO = tmp("IfNeedMoveTheStripeTxt23", p[2], 0.5f, 0, 1, 0.5f);
-        gom.task1Img20GO = image("Task1Img20", p[2], 0.8f, 0, 1, 1);
-        gom.itIsImportantTxt30GO = tmp("ItIsImportantTxt30", p[3], 0, 0.5f, 1, 1);
-        gom.ruleDescriptionTxt31GO = tmp("RuleDescriptionTxt31", p[3], 0, 0, 1, 0.5f);
-        gom.theseAreTriplesTxt32GO = tmp("TheseAreTriplesTxt32", p[3], 0, 0, 0.5f, 0.5f);
-        gom.theseAreNotTxt33GO = tmp("TheseAreNotTxt33", p[3], 0.5f, 0, 1, 0.5f);
-        gom.plusSchema34GO = image("PlusSchema34", guidePanels, 0.1f, 0.1f, 0.3f, 0.3f);
-        gom.task2Txt4000GO = tmp("Task2Txt4000", p[4], 0, 0, 0.8f, 1);
-        gom.task2Img40GO = image("Task2Img40", p[4], 0.8f, 0, 1, 1);
-        gom.task3Txt5200GO = tmp("Task3Txt5200", p[5], 0, 0.5f, 0.8f, 1);
-        gom.numbersAreToSetSoThatTxt51GO = tmp("NumbersAreToSetSoThatTxt51", p[5], 0, 0, 0.8f, 0.5f);
-        gom.task3Image50GO = image("Task3Image50", p[5], 0.8f, 0, 1, 1);
-        gom.plusSchema52GO = image("PlusSchema52", guidePanels, 0.1f, 0.1f, 0.3f, 0.3f);
-        gom.thisIsImportantTxt60GO = tmp("ThisIsImportantTxt60", p[6], 0, 0.66f, 1, 1);
-        gom.noTripleNoSettingTxt61GO = tmp("NoTripleNoSettingTxt61", p[6], 0, 0.33f, 1, 0.66f);
-        gom.noConflictAllowedTxt62GO = tmp("NoConflictAllowedTxt62", p[6], 0, 0, 1, 0.33f);
-        gom.goalFindNumberChainTxt70GO = tmp("GoalFindNumberChainTxt70", p[7], 0, 0.66f, 1, 1);
-        gom.set8InGreenCellTxt71GO = tmp("Set8InGreenCellTxt71", p[7], 0, 0.33f, 1, 0.66f);
-        gom.solutionTxt72GO = tmp("SolutionTxt72", p[7], 0, 0, 1, 0.33f);
+        // each phase's panel fills the screen: its texts and pictures (blank images) in the strip
+        // under the high panel, its cat, welcome and plus schema placed on the screen by the guide
+        gom.thisIsAPlayFieldTxt00GO = tmp("ThisIsAPlayFieldTxt00", p[0], 0, 0.7f, 1, 0.88f);
+        gom.welcomeTxt01GO = tmp("WelcomeTxt01", p[0], 0.05f, 0.5f, 0.95f, 0.7f, "", false);
+        gom.catGO02 = image("Cat02", p[0], 0, 0.15f, 0.3f, 0.5f);
+        gom.thisIsAStartConfigSeedTxt10GO = tmp("ThisIsAStartConfigSeedTxt10", p[1], 0, 0.7f, 1, 0.88f);
+        gom.thereCanBeVariousSeedTxt11GO = tmp("ThereCanBeVariousSeedTxt11", p[1], 0, 0.7f, 1, 0.88f);
+        gom.task1Txt2000GO = tmp("Task1Txt2000", p[2], 0, 0.79f, 1, 0.88f);
+        gom.canAddNewNumbersTxt211GO = tmp("CanAddNewNumbersTxt211", p[2], 0, 0.7f, 1, 0.79f);
+        gom.toDoItPullThemFromHereTxt212GO = tmp("ToDoItPullThemFromHereTxt212", p[2], 0, 0.7f, 1, 0.79f);
+        gom.theseAreNegativeNumbersTxt22GO = tmp("TheseAreNegativeNumbersTxt22", p[2], 0, 0.7f, 0.5f, 0.79f);
+        gom.ifNeedMoveTheStripeTxt23GO = tmp("IfNeedMoveTheStripeTxt23", p[2], 0.5f, 0.7f, 1, 0.79f);
+        gom.task1Img20GO = image("Task1Img20", p[2], 0.8f, 0.7f, 1, 0.88f);
+        gom.itIsImportantTxt30GO = tmp("ItIsImportantTxt30", p[3], 0, 0.79f, 1, 0.88f);
+        gom.ruleDescriptionTxt31GO = tmp("RuleDescriptionTxt31", p[3], 0, 0.7f, 1, 0.79f);
+        gom.theseAreTriplesTxt32GO = tmp("TheseAreTriplesTxt32", p[3], 0, 0.7f, 0.5f, 0.79f);
+        gom.theseAreNotTxt33GO = tmp("TheseAreNotTxt33", p[3], 0.5f, 0.7f, 1, 0.79f);
+        gom.plusSchema34GO = image("PlusSchema34", p[3], 0.1f, 0.1f, 0.3f, 0.3f);
+        gom.task2Txt4000GO = tmp("Task2Txt4000", p[4], 0, 0.7f, 0.8f, 0.88f);
+        gom.task2Img40GO = image("Task2Img40", p[4], 0.8f, 0.7f, 1, 0.88f);
+        gom.task3Txt5200GO = tmp("Task3Txt5200", p[5], 0, 0.79f, 0.8f, 0.88f);
+        gom.numbersAreToSetSoThatTxt51GO = tmp("NumbersAreToSetSoThatTxt51", p[5], 0, 0.7f, 0.8f, 0.79f);
+        gom.task3Image50GO = image("Task3Image50", p[5], 0.8f, 0.7f, 1, 0.88f);
+        gom.plusSchema52GO = image("PlusSchema52", p[5], 0.1f, 0.1f, 0.3f, 0.3f);
+        gom.thisIsImportantTxt60GO = tmp("ThisIsImportantTxt60", p[6], 0, 0.82f, 1, 0.88f);
+        gom.noTripleNoSettingTxt61GO = tmp("NoTripleNoSettingTxt61", p[6], 0, 0.76f, 1, 0.82f);
+        gom.noConflictAllowedTxt62GO = tmp("NoConflictAllowedTxt62", p[6], 0, 0.7f, 1, 0.76f);
+        gom.goalFindNumberChainTxt70GO = tmp("GoalFindNumberChainTxt70", p[7], 0, 0.82f, 1, 0.88f);
+        gom.set8InGreenCellTxt71GO = tmp("Set8InGreenCellTxt71", p[7], 0, 0.76f, 1, 0.82f);
+        gom.solutionTxt72GO = tmp("SolutionTxt72", p[7], 0, 0.7f, 1, 0.76f);
     }
 }
