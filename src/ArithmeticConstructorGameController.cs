@@ -435,7 +435,7 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
             }
         // The unsupported-game branch has already set GAME_OVER, so only a successfully created
         // game moves on to START and gets a start timestamp.
-        if (GAME_STATUS.INIT_GAME == currentStatus) {
+        if (GAME_STATUS.INIT_GAME == currentStatus || GAME_STATUS.START == currentStatus) {
                 currentStatus = GAME_STATUS.START;
             startGameTs = System.DateTime.Now;
         }
