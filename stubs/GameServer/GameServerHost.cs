@@ -66,11 +66,6 @@ namespace GameServer
             get { lock (sync) { return new List<string>(log); } }
         }
 
-        public void ClearLog()
-        {
-            lock (sync) { log.Clear(); }
-        }
-
         /// <summary>The total score of a user, or -1 if the user is unknown.</summary>
         public int GetTotalScore(string userName)
         {
