@@ -342,8 +342,8 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
             myData.saveMyData();
         }
 
-        undoButtonGO.GetComponentInChildren<UnityEngine.UI.Text>().text = MyTexts.inst().TextUndo;
-        newGameButtonGO.GetComponentInChildren<UnityEngine.UI.Text>().text = MyTexts.inst().TextNewGame;
+        undoButtonGO.GetComponentInChildren<UnityEngine.UI.Text>(true).text = MyTexts.inst().TextUndo;
+        newGameButtonGO.GetComponentInChildren<UnityEngine.UI.Text>(true).text = MyTexts.inst().TextNewGame;
 
         // set bgColor of camera (outside the "white" play-area)
         {
@@ -435,7 +435,7 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
             }
         // The unsupported-game branch has already set GAME_OVER, so only a successfully created
         // game moves on to START and gets a start timestamp.
-        if (GAME_STATUS.INIT_GAME == currentStatus) {
+        if (GAME_STATUS.INIT_GAME == currentStatus || GAME_STATUS.START == currentStatus) {
                 currentStatus = GAME_STATUS.START;
             startGameTs = System.DateTime.Now;
         }
