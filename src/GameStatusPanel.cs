@@ -127,6 +127,7 @@ public class GameStatusPanel : MonoBehaviour
         }
 
         refreshScore(ctr);
+        setStatusText(ctr.getStatus());
     }
 
     private void refreshLives(ArithmeticConstructorRules rul)
