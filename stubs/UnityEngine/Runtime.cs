@@ -79,6 +79,7 @@ namespace UnityEngine
                 foreach (var mb in Engine.behaviours.ToArray())
                     if (mb.started && Engine.Method(mb.GetType(), "Update") != null && Engine.Alive(mb) && mb.enabled && mb.go.activeInHierarchy)
                         Engine.Call(mb, "Update");
+                Gui(new Event { type = EventType.Repaint });
                 Engine.StepCoroutines(false);
                 Engine.StepCoroutines(true);
                 Engine.ProcessDestroys();
@@ -126,12 +127,16 @@ namespace UnityEngine
         public static void Key(KeyCode key, bool shift)
         {
             foreach (var type in new[] { EventType.KeyDown, EventType.KeyUp })
-            {
-                Event.current = new Event { type = type, keyCode = key, shift = shift };
-                foreach (var mb in Engine.behaviours.ToArray())
-                    if (Engine.Alive(mb) && mb.enabled && mb.go.activeInHierarchy && Engine.Method(mb.GetType(), "OnGUI") != null)
-                        Engine.Call(mb, "OnGUI");
-            }
+                Gui(new Event { type = type, keyCode = key, shift = shift });
+        }
+
+        // OnGUI of every active and enabled behaviour with this event; as in Unity, each frame has a Repaint.
+        private static void Gui(Event e)
+        {
+            Event.current = e;
+            foreach (var mb in Engine.behaviours.ToArray())
+                if (Engine.Alive(mb) && mb.enabled && mb.go.activeInHierarchy && Engine.Method(mb.GetType(), "OnGUI") != null)
+                    Engine.Call(mb, "OnGUI");
             Event.current = null;
         }
 
