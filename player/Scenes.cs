@@ -125,14 +125,14 @@ public static class Scenes
     }
 
     /// <summary>
-    /// A settings panel: its label first, then its dropdown.
+    /// A settings panel: its label first, then its dropdown (named after the panel, e.g. PanelGameTypeDropdown).
     /// </summary>
     private static TMP_Dropdown settingsPanel(string name, GameObject parent, out GameObject panel)
     {
         panel = element(name, parent, 40);
         panel.AddComponent<Image>();
         tmp("Label", panel, 0, 0, 0.5f, 1);
-        return dropdown("Dropdown", panel, 0.5f, 0, 1, 1);
+        return dropdown(name + "Dropdown", panel, 0.5f, 0, 1, 1);
     }
 
     // ---------- prefabs ----------
@@ -269,7 +269,7 @@ public static class Scenes
         button("ButtonSendFeedBack", ip.FeedBackPanelGO, "TextSend", 0.7f, 0.02f, 0.95f, 0.15f);
         ip.ButtonBackGO = button("ButtonBack", panelGO, "TextBack", 0.05f, 0.02f, 0.3f, 0.12f);
 
-        ip.LoginPanelGO = ui("LoginPanel", panelGO, 0, 0, 1, 1);
+        ip.LoginPanelGO = ui("LoginPanel", panelGO, 0, 0, 1, 1, false);
         LoginPanel lp = ip.LoginPanelGO.AddComponent<LoginPanel>();
         tmp("TextLoginForm", ip.LoginPanelGO, 0.05f, 0.88f, 0.95f, 0.98f);
         tmp("TextUser", ip.LoginPanelGO, 0.05f, 0.75f, 0.35f, 0.85f);
@@ -292,7 +292,7 @@ public static class Scenes
         um.LoginInputFieldSaveLoginGO = lp.ToggleStayLoggedInGO;
         um.LoginDynTextMessageGO = lp.DynTextMessageGO;
 
-        ip.RegisterPanelGO = ui("RegisterPanel", panelGO, 0, 0, 1, 1);
+        ip.RegisterPanelGO = ui("RegisterPanel", panelGO, 0, 0, 1, 1, false);
         RegisterPanel rp = ip.RegisterPanelGO.AddComponent<RegisterPanel>();
         tmp("TextRegisterForm", ip.RegisterPanelGO, 0.05f, 0.9f, 0.95f, 0.98f);
         tmp("TextUserNameYouWant", ip.RegisterPanelGO, 0.05f, 0.79f, 0.35f, 0.87f);
