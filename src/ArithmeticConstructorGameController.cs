@@ -342,8 +342,8 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
             myData.saveMyData();
         }
 
-        undoButtonGO.GetComponentInChildren<UnityEngine.UI.Text>(true).text = MyTexts.inst().TextUndo;
-        newGameButtonGO.GetComponentInChildren<UnityEngine.UI.Text>(true).text = MyTexts.inst().TextNewGame;
+        undoButtonGO.GetComponentInChildren<UnityEngine.UI.Text>().text = MyTexts.inst().TextUndo;
+        newGameButtonGO.GetComponentInChildren<UnityEngine.UI.Text>().text = MyTexts.inst().TextNewGame;
 
         // set bgColor of camera (outside the "white" play-area)
         {

@@ -119,9 +119,8 @@ public class InfosPanel : MonoBehaviour {
       {
         ctrl = ArithmeticConstructorGameControllerGO.GetComponent<ArithmeticConstructorGameController>();
 
-        // The panel and every sub-panel are switched on first, because GetComponentsInChildren
-        // skips inactive objects by default and their texts would be missed.
-        gameObject.SetActive( true );
+        // Every sub-panel is switched on first, because GetComponentsInChildren skips inactive
+        // objects by default and their texts would be missed.
         FeedBackPanelGO.SetActive( true );
         TextAboutUsContentGO.SetActive( true );
         ButtonBackGO.SetActive( true );

@@ -8,8 +8,8 @@ using Xunit;
 public class GameTests
 {
     /// <summary>
-    /// An empty cell on screen that a line of three makes certain, other than the target, and its
-    /// value (within the strip's shown part).
+    /// An empty cell well on screen that a line of three makes certain, other than the target, and
+    /// its value as the rules decide it (the first certain line, ends of lines before middles).
     /// </summary>
     private static SpriteWithText certainCell(TestGame g, out int value)
     {
@@ -20,20 +20,30 @@ public class GameTests
             for (int y = 3; y < f.getHeight() - 3; y++)
             {
                 SpriteWithText swt = f.get(x, y);
-                if (swt.hasValue() || swt.containsIntAttr("readonly") || new Vector2Int(x, y) == rul.targetCellCoord)
+                Vector3 p = Camera.main.WorldToScreenPoint(swt.transform.position);
+                if (swt.hasValue() || swt.containsIntAttr("readonly") || new Vector2Int(x, y) == rul.targetCellCoord
+                        || p.x < 50 || p.x > 1200 || p.y < 220 || p.y > 600)
                     continue;
-                foreach (Vector3Int d in rul.directionToSignArr)
-                {
-                    SpriteWithText c;
-                    int fill;
-                    if (rul.checkOneLineValue3(x - 2 * d.x, y - 2 * d.y, d.x, d.y, out value, out c, out fill) == ArithmeticConstructorRules.CELL_STATUS.CERTAIN_TO_FILL
-                        && value > -8 && value < 8)
-                        return swt;
-                }
+                value = certainValue(rul, x, y);
+                if (value > -9 && value < 9)
+                    return swt;
             }
         }
         value = int.MinValue;
         return null;
+    }
+
+    private static int certainValue(ArithmeticConstructorRules rul, int x, int y)
+    {
+        SpriteWithText c;
+        int value, fill;
+        foreach (Vector3Int d in rul.directionToSignArr)
+            if (rul.checkOneLineValue3(x - 2 * d.x, y - 2 * d.y, d.x, d.y, out value, out c, out fill) == ArithmeticConstructorRules.CELL_STATUS.CERTAIN_TO_FILL)
+                return value;
+        foreach (Vector3Int d in rul.directionToSignArr)
+            if (rul.checkOneLineValue2(x - d.x, y - d.y, d.x, d.y, out value, out c, out fill) == ArithmeticConstructorRules.CELL_STATUS.CERTAIN_TO_FILL)
+                return value;
+        return int.MinValue;
     }
 
     [Fact]
