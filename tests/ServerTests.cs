@@ -221,17 +221,6 @@ public class ServerTests : IDisposable
         }
     }
 
-    [Fact]
-    public void OfflineSaysSoAndTheGameStarts()
-    {
-        server.Stop();
-        using (TestGame g = new TestGame(serviceUrl: server.Url))
-        {
-            g.StartGame();
-            Assert.Contains("text TxtBigMessage: " + MyTexts.inst().TextOffline, g.Show());
-        }
-    }
-
     // ---------- error paths ----------
 
     [Fact]

@@ -66,16 +66,6 @@ namespace GameServer
             get { lock (sync) { return new List<string>(log); } }
         }
 
-        /// <summary>The total score of a user, or -1 if the user is unknown.</summary>
-        public int GetTotalScore(string userName)
-        {
-            lock (sync)
-            {
-                User u;
-                return userName != null && users.TryGetValue(userName, out u) ? u.Score : -1;
-            }
-        }
-
         /// <summary>Lowercase hex SHA1 of the UTF-8 bytes, as stored by register_user for SHA1hex(name + ":" + password).</summary>
         public static string Sha1Hex(string text)
         {
