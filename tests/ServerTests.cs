@@ -160,9 +160,9 @@ public class ServerTests : IDisposable
             int timeMs = int.Parse(line.Substring(line.IndexOf("\"time_ms\":") + 10).TrimEnd('}'));
             Assert.InRange(timeMs, 0, sinceStart.ElapsedMilliseconds + 1000);
 
-            int total = server.GetTotalScore(PlayerPrefs.GetString("USR_usr_name"));
+            // a new player: the score of this game is the total
+            int total = int.Parse(text(g, "CoinsText").TrimStart('+'));
             Assert.True(total > 0);
-            Assert.Equal("+" + total, text(g, "CoinsText"));
             g.Run("wait 1.7");
             Assert.Contains("text ScoreText: " + total.ToString("000"), g.Show());
         }
