@@ -134,14 +134,16 @@ public static class Scenes
     }
 
     /// <summary>
-    /// A settings panel: its label first, then its dropdown (named after the panel, e.g. PanelGameTypeDropdown).
+    /// A settings panel: its label first, then its dropdown (named after the panel, e.g.
+    /// PanelGameTypeDropdown), whose pick calls chosen.
     /// </summary>
-    private static TMP_Dropdown settingsPanel(string name, GameObject parent, out GameObject panel)
+    private static GameObject settingsPanel(string name, GameObject parent, UnityEngine.Events.UnityAction chosen)
     {
-        panel = element(name, parent, 40);
+        GameObject panel = element(name, parent, 40);
         panel.AddComponent<Image>();
         tmp("Label", panel, 0, 0, 0.5f, 1);
-        return dropdown(name + "Dropdown", panel, 0.5f, 0, 1, 1);
+        dropdown(name + "Dropdown", panel, 0.5f, 0, 1, 1).onValueChanged.AddListener(v => chosen());
+        return panel;
     }
 
     // ---------- prefabs ----------
@@ -354,32 +356,17 @@ public static class Scenes
             menuButton("Button" + key + "OnGuide", guide, "Text" + key);
 
         GameObject settings = ui("PanelMenuSettings", mcGO, 0, 0, 1, 1, false);
-        GameObject panel;
-        TMP_Dropdown dd = settingsPanel("PanelLanguage", settings, out panel);
-        dd.onValueChanged.AddListener(v => mc.ChooseLanguage());
-        mc.PanelLanguageGO = panel;
-        GameObject scrollbarGO = ui("Scrollbar", dd.gameObject, 0.9f, 0, 1, 1);
+        mc.PanelLanguageGO = settingsPanel("PanelLanguage", settings, mc.ChooseLanguage);
+        GameObject scrollbarGO = ui("Scrollbar", mc.PanelLanguageGO.GetComponentInChildren<TMP_Dropdown>().gameObject, 0.9f, 0, 1, 1);
         Scrollbar scrollbar = scrollbarGO.AddComponent<Scrollbar>();
         DropdownController ddc = scrollbarGO.AddComponent<DropdownController>();
         scrollbar.onValueChanged.AddListener(v => ddc.changeValue());
-        dd = settingsPanel("PanelGameType", settings, out panel);
-        dd.onValueChanged.AddListener(v => mc.ChooseTypeOfGame());
-        mc.PanelGameTypeGO = panel;
-        dd = settingsPanel("PanelGameComplexity", settings, out panel);
-        dd.onValueChanged.AddListener(v => mc.ChooseGameComplexity());
-        mc.PanelGameComplexityGO = panel;
-        dd = settingsPanel("PanelUsedNumbers", settings, out panel);
-        dd.onValueChanged.AddListener(v => mc.ChooseUsedNumbers());
-        mc.PanelUsedNumbersGO = panel;
-        dd = settingsPanel("PanelErrorCount", settings, out panel);
-        dd.onValueChanged.AddListener(v => mc.ChooseErrorCount());
-        mc.PanelErrorCountGO = panel;
-        dd = settingsPanel("PanelUndoCount", settings, out panel);
-        dd.onValueChanged.AddListener(v => mc.ChooseUndoCount());
-        mc.PanelUndoCountGO = panel;
-        dd = settingsPanel("PanelMoveCount", settings, out panel);
-        dd.onValueChanged.AddListener(v => mc.ChooseMoveCount());
-        mc.PanelMoveCountGO = panel;
+        mc.PanelGameTypeGO = settingsPanel("PanelGameType", settings, mc.ChooseTypeOfGame);
+        mc.PanelGameComplexityGO = settingsPanel("PanelGameComplexity", settings, mc.ChooseGameComplexity);
+        mc.PanelUsedNumbersGO = settingsPanel("PanelUsedNumbers", settings, mc.ChooseUsedNumbers);
+        mc.PanelErrorCountGO = settingsPanel("PanelErrorCount", settings, mc.ChooseErrorCount);
+        mc.PanelUndoCountGO = settingsPanel("PanelUndoCount", settings, mc.ChooseUndoCount);
+        mc.PanelMoveCountGO = settingsPanel("PanelMoveCount", settings, mc.ChooseMoveCount);
         menuButton("ButtonBackFromSettings", settings, "TextBack");
 
         GameObject colors = ui("TwoColumnsPanelMenuColors", mcGO, 0, 0, 1, 1, false);

@@ -25,7 +25,6 @@ namespace UnityEngine
         [NonSerialized] private string objName = "";
 
         public virtual string name { get => objName; set => objName = value ?? ""; }
-        public int GetInstanceID() => instanceId;
 
         internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
         // Unity semantics: a destroyed object compares equal to null.
@@ -276,7 +275,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.root == routine);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.methodName == methodName);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -294,7 +292,6 @@ namespace UnityEngine
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentT != null ? parentT.children.IndexOf(this) : 0;
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
 
@@ -321,7 +318,6 @@ namespace UnityEngine
         }
         internal static float Div(float a, float b) => b == 0 ? 0 : a / b;
         public Quaternion rotation { get => Quaternion.identity; set { } }
-        public Quaternion localRotation { get => Quaternion.identity; set { } }
 
         public void Translate(Vector3 translation) => position += translation;
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
@@ -390,7 +386,6 @@ namespace UnityEngine
     {
         private volatile bool done;
         public bool isDone { get => done; internal set => done = value; }
-        public float progress => done ? 1f : 0f;
     }
     public sealed class Coroutine : YieldInstruction
     {

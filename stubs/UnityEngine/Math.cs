@@ -131,11 +131,7 @@ namespace UnityEngine
         public static Color red => new Color(1, 0, 0, 1);
         public static Color green => new Color(0, 1, 0, 1);
         public static Color blue => new Color(0, 0, 1, 1);
-        public static Color yellow => new Color(1, 0.92156863f, 0.015686275f, 1);
-        public static Color cyan => new Color(0, 1, 1, 1);
-        public static Color magenta => new Color(1, 0, 1, 1);
         public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
-        public static Color grey => gray;
         public static Color clear => new Color(0, 0, 0, 0);
         public static Color Lerp(Color x, Color y, float t)
         {
@@ -194,7 +190,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)Math.PI;
-        public const float Infinity = float.PositiveInfinity;
         public const float NegativeInfinity = float.NegativeInfinity;
         public const float Epsilon = float.Epsilon;
         internal static string F(float v, string fmt) => v.ToString(fmt, CultureInfo.InvariantCulture);
@@ -214,27 +209,20 @@ namespace UnityEngine
         public static int RoundToInt(float f) => (int)Math.Round(f);
         public static float Floor(float f) => (float)Math.Floor(f);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
-        public static float Ceil(float f) => (float)Math.Ceiling(f);
-        public static int CeilToInt(float f) => (int)Math.Ceiling(f);
         public static float Clamp(float v, float min, float max) => v < min ? min : (v > max ? max : v);
         public static int Clamp(int v, int min, int max) => v < min ? min : (v > max ? max : v);
         public static float Clamp01(float v) => v < 0f ? 0f : (v > 1f ? 1f : v);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-        public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0f;
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Log(float f) => (float)Math.Log(f);
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
-        public static bool Approximately(float a, float b) =>
-            Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
     }
 
     public static class Random
     {
         private static System.Random rng = new System.Random();
-        public static void InitState(int seed) { rng = new System.Random(seed); }
         public static float value => (float)rng.NextDouble();
         public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)rng.NextDouble() * (maxInclusive - minInclusive);
         // As in Unity: the int overload excludes max (and returns min when max <= min).

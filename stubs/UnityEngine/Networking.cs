@@ -69,7 +69,6 @@ namespace UnityEngine.Networking
         public string error => errorText;
 
         public void SetRequestHeader(string name, string value) => headers[name] = value;
-        public string GetRequestHeader(string name) => headers.TryGetValue(name, out var v) ? v : null;
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -129,7 +128,6 @@ namespace UnityEngine.Networking
             }
         }
 
-        public void Abort() => cancel.Cancel();
         public void Dispose()
         {
             if (!done) cancel.Cancel();

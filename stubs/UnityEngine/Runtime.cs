@@ -181,8 +181,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
-        public static float unscaledTime => time;
-        public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
     }
 
     public static class Input
@@ -193,7 +191,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
         public static Vector3 mousePosition => mousePos;
-        public static int touchCount => 0;
     }
 
     public static class Screen
@@ -245,11 +242,6 @@ namespace UnityEngine
         {
             Vector3 c = transform.position;
             return new Vector3((w.x - c.x) / (2f * orthographicSize * aspect) + 0.5f, (w.y - c.y) / (2f * orthographicSize) + 0.5f, w.z - c.z);
-        }
-        public Vector3 ViewportToWorldPoint(Vector3 v)
-        {
-            Vector3 c = transform.position;
-            return new Vector3(c.x + (v.x - 0.5f) * 2f * orthographicSize * aspect, c.y + (v.y - 0.5f) * 2f * orthographicSize, c.z + v.z);
         }
     }
 
@@ -324,7 +316,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f) => Data.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Data.Remove(key)) Save(); }
         public static void DeleteAll() { Data.Clear(); Save(); }
     }
 
@@ -386,7 +377,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static bool isPlaying => true;
         public static void Quit() => Runtime.QuitRequested = true;
         public static void Quit(int exitCode) => Runtime.QuitRequested = true;
     }
@@ -403,7 +393,6 @@ namespace UnityEngine
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) => Console.WriteLine(exception.GetType().Name + ": " + exception.Message + "\n" + exception.StackTrace);
         public static void LogException(Exception exception, Object context) => LogException(exception);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
     }
 
     public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7, Layout = 8 }
@@ -420,7 +409,6 @@ namespace UnityEngine
         public EventType type { get; set; }
         public KeyCode keyCode { get; set; }
         public bool shift { get; set; }
-        public bool isKey => type == EventType.KeyDown || type == EventType.KeyUp;
     }
 }
 
@@ -439,6 +427,5 @@ namespace UnityEngine.SceneManagement
     {
         // At the end of the current frame (at once outside a frame). Additive loading is not supported: always Single.
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Runtime.RequestLoadScene(sceneName);
-        public static Scene GetActiveScene() => new Scene(Runtime.ActiveSceneName);
     }
 }

@@ -40,7 +40,6 @@ namespace TMPro
             get => m_Text;
             set => SetText(value, true);
         }
-        public void SetTextWithoutNotify(string input) => SetText(input, false);
         private void SetText(string value, bool notify)
         {
             value ??= "";

@@ -58,7 +58,6 @@ namespace UnityEngine.EventSystems
     {
         public BaseEventData(EventSystem eventSystem) { currentEventSystem = eventSystem; }
         public EventSystem currentEventSystem { get; }
-        public GameObject selectedObject => currentEventSystem != null ? currentEventSystem.currentSelectedGameObject : null;
     }
     public class PointerEventData : BaseEventData
     {
@@ -92,7 +91,6 @@ namespace UnityEngine.EventSystems
         internal static void ClearCurrent() { if (!ReferenceEquals(s_Current, null)) s_Current.m_Selected = null; s_Current = null; }
 
         public GameObject currentSelectedGameObject => m_Selected == null ? null : m_Selected;
-        public GameObject firstSelectedGameObject { get; set; }
         public void SetSelectedGameObject(GameObject selected) => m_Selected = selected;
         public void SetSelectedGameObject(GameObject selected, BaseEventData pointer) => m_Selected = selected;
     }
@@ -104,7 +102,6 @@ namespace UnityEngine.UI
     {
         private Color m_Color = Color.white;
         public virtual Color color { get => m_Color; set => m_Color = value; }
-        public bool raycastTarget = true;
     }
     public class MaskableGraphic : Graphic { }
 
@@ -146,8 +143,6 @@ namespace UnityEngine.UI
     {
         private ColorBlock m_Colors = ColorBlock.defaultColorBlock;
         public ColorBlock colors { get => m_Colors; set => m_Colors = value; }
-        public bool interactable = true;
-        public Graphic targetGraphic;
         public virtual void Select() => EventSystems.EventSystem.current.SetSelectedGameObject(gameObject);
     }
 
@@ -169,26 +164,18 @@ namespace UnityEngine.UI
             get => m_IsOn;
             set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
         }
-        public void SetIsOnWithoutNotify(bool value) => m_IsOn = value;
     }
 
     public class Slider : Selectable
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
-        private float m_MinValue, m_MaxValue = 1f, m_Value;
-        public bool wholeNumbers;
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, true); } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, true); } }
-        public float value { get => m_Value; set => Set(value, true); }
-        public void SetValueWithoutNotify(float input) => Set(input, false);
-        private void Set(float input, bool notify)
+        private float m_Value;
+        // the range is 0..1, as a new slider's
+        public float value
         {
-            float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (wholeNumbers) v = Mathf.Round(v);
-            if (m_Value == v) return;
-            m_Value = v;
-            if (notify) onValueChanged.Invoke(v);
+            get => m_Value;
+            set { float v = Mathf.Clamp01(value); if (m_Value == v) return; m_Value = v; onValueChanged.Invoke(v); }
         }
     }
 
