@@ -23,6 +23,7 @@ public static class Program
     {
         Scenes.Setup();
         Runtime.LoadScene(args.Length > 0 ? args[0] : "ArithmeticConstructor");
+        Runtime.Frame(0);
         BlockingCollection<string> lines = new BlockingCollection<string>();
         Thread reader = new Thread(() =>
         {
@@ -200,7 +201,14 @@ public static class Commands
                 ParameterInfo[] ps = mi.GetParameters();
                 if (mi.Name == method && ps.Length == (arg == null ? 0 : 1))
                 {
-                    mi.Invoke(mb, arg == null ? null : new object[] { convert(arg, ps[0].ParameterType) });
+                    try
+                    {
+                        mi.Invoke(mb, arg == null ? null : new object[] { convert(arg, ps[0].ParameterType) });
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        UnityEngine.Debug.LogException(e.InnerException);
+                    }
                     return;
                 }
             }
@@ -237,7 +245,7 @@ public static class Commands
     }
 
     /// <summary>
-    /// What the screen shows now: UI texts, pictures (images without children), numbered or
+    /// What the screen shows now: UI texts, pictures (images without children) and buttons, numbered or
     /// differently coloured sprites, tiles, the focused object and the camera's size.
     /// </summary>
     private static void show(TextWriter output)
@@ -256,11 +264,12 @@ public static class Commands
             if (txt != null && !string.IsNullOrEmpty(txt.text))
                 output.WriteLine("text " + go.name + ": " + txt.text);
             Image img = go.GetComponent<Image>();
-            if (img != null && go.transform.childCount == 0 && input == null)
+            if (img != null && (go.transform.childCount == 0 || go.GetComponent<Button>() != null) && input == null)
             {
                 Vector3[] corners = new Vector3[4];
                 ((RectTransform)go.transform).GetWorldCorners(corners);
-                output.WriteLine("image " + go.name + " " + img.color + " at (" + Mathf.RoundToInt((corners[0].x + corners[2].x) / 2) + ", " + Mathf.RoundToInt((corners[0].y + corners[2].y) / 2) + ")");
+                output.WriteLine("image " + go.name + " " + img.color + " at (" + Mathf.RoundToInt((corners[0].x + corners[2].x) / 2) + ", " + Mathf.RoundToInt((corners[0].y + corners[2].y) / 2) + ")"
+                    + " size " + Mathf.RoundToInt(corners[2].x - corners[0].x) + "x" + Mathf.RoundToInt(corners[2].y - corners[0].y));
             }
         }
         foreach (IGrouping<Transform, SpriteRenderer> siblings in all.Select(go => go.GetComponent<SpriteRenderer>())

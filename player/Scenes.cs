@@ -237,7 +237,7 @@ public static class Scenes
         ctr.ButtonDeletePlayerPrefsNotInProd = button("ButtonDeletePlayerPrefsNotInProd", canvas, "TextDeletePrefs", 0.11f, 0.8f, 0.2f, 0.86f);
         ctr.TraceNotInProdGO = tmp("TraceNotInProd", canvas, 0.01f, 0.0f, 0.5f, 0.05f);
 
-        GameObject sliderGO = ui("SizeChangeSlider", canvas, 0.96f, 0.25f, 1, 0.75f);
+        GameObject sliderGO = image("SizeChangeSlider", canvas, 0.96f, 0.25f, 1, 0.75f);
         Slider slider = sliderGO.AddComponent<Slider>();
         SizeChangeSlider sizeSlider = sliderGO.AddComponent<SizeChangeSlider>();
         sizeSlider.mainCameraGO = cameraGO;

@@ -62,7 +62,6 @@ public class ColorPickerScript : MonoBehaviour
       savePosition();
 
       myButtonText = gameObject.GetComponentInChildren<TextMeshProUGUI>();
-      ButtonTextBackup = myButtonText.text;
       myImage = GetComponent<Image>();
       // The first 6 characters of the object name are dropped to get the colour name. A name
       // shorter than 6 characters throws here.
@@ -131,6 +130,7 @@ public class ColorPickerScript : MonoBehaviour
       // confirm.
       if( !colorPickerGO.activeSelf )
       {
+        ButtonTextBackup = myButtonText.text;
         myButtonText.text = "<b>OK</b>";
         deactivateSiblings();
         setEditPosition();

@@ -152,7 +152,7 @@ class MyTextsDe
     public string TextUnlimited = "unbegrenzt";
 
     public string TextBackgroundColor = "Hintergrundfarbe";
-    public string TextHighPanelColor = "Farbe des oberen PanelsЦвет верхней панели";
+    public string TextHighPanelColor = "Farbe des oberen Panels";
     public string TextFreeCellColor = "Farbe der freien Zelle";
     public string TextTargetCellColor = "Farbe der Zielzelle";
     public string TextConflictCellColor = "Farbe der Konfliktzelle";

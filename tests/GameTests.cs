@@ -11,7 +11,7 @@ public class GameTests
     /// An empty cell well on screen that a line of three makes certain, other than the target, and
     /// its value as the rules decide it (the first certain line, ends of lines before middles).
     /// </summary>
-    private static SpriteWithText certainCell(TestGame g, out int value)
+    internal static SpriteWithText certainCell(TestGame g, out int value)
     {
         ArithmeticConstructorRules rul = g.Rules;
         SpriteBlockManager f = g.Ctr.fieldMan;

@@ -245,6 +245,10 @@ public class MenuTests
         g.Run(MENU);
         NewGame(g);
         Assert.Equal(Color.red, g.Ctr.fieldMan.get(10, 10).getColor());
+
+        g.Run(MENU, SETTINGS, "select PanelLanguageDropdown 1", "wait 0.2", MENU, "click MenuContainer.ClickColors");
+        g.Run("click ButtonFreeCellColor.OnMouseDown", "click ButtonFreeCellColor.OnMouseDown");
+        Assert.Contains("text TextFreeCellColor: Farbe der freien Zelle", g.Show());
     }
 
     [Fact]
@@ -333,9 +337,11 @@ public class MenuTests
         g.Run("move 640 400");
         AssertWidthHeight(menu, size.x, size.y);
 
-        g.Run("click ButtonUndo.OnMouseOver");
+        SpriteWithText cell = GameTests.certainCell(g, out int value);
+        g.DragValue(value, cell);
+        g.Run("move 1088 36");
         AssertWidthHeight(undo, undoSize.x * 1.1f, undoSize.y);
-        g.Run("click ButtonUndo.OnMouseExit");
+        g.Run("move 640 400");
         AssertWidthHeight(undo, undoSize.x, undoSize.y);
 
         g.Run(MENU, SETTINGS);

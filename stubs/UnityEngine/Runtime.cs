@@ -104,7 +104,8 @@ namespace UnityEngine
             Input.mouseHeld = false;
             Input.mousePos = new Vector3(x, y, 0);
         }
-        // Also dispatches pointer enter/exit to UI objects whose screen rectangle the point enters/leaves.
+        // Also dispatches pointer enter/exit and OnMouseOver/OnMouseExit to UI objects whose screen rectangle
+        // the point is over/leaves.
         public static void MouseMove(float x, float y)
         {
             Input.mousePos = new Vector3(x, y, 0);
@@ -115,10 +116,17 @@ namespace UnityEngine
             var data = new PointerEventData(EventSystem.currentOrNull) { position = p };
             foreach (var go in hovered)
                 if (!now.Contains(go) && go != null && go.activeInHierarchy)
+                {
                     foreach (var h in go.GetComponents<IPointerExitHandler>()) if (Usable(h)) h.OnPointerExit(data);
+                    foreach (var mb in go.GetComponents<MonoBehaviour>()) if (Usable(mb)) Engine.Call(mb, "OnMouseExit");
+                }
             foreach (var go in Engine.SceneObjects())
-                if (now.Contains(go) && !hovered.Contains(go))
-                    foreach (var h in go.GetComponents<IPointerEnterHandler>()) if (Usable(h)) h.OnPointerEnter(data);
+                if (now.Contains(go))
+                {
+                    if (!hovered.Contains(go))
+                        foreach (var h in go.GetComponents<IPointerEnterHandler>()) if (Usable(h)) h.OnPointerEnter(data);
+                    foreach (var mb in go.GetComponents<MonoBehaviour>()) if (Usable(mb)) Engine.Call(mb, "OnMouseOver");
+                }
             hovered = now;
         }
         private static bool Usable(object h) => !(h is Behaviour b) || (b.enabled && b.gameObject.activeInHierarchy);
