@@ -632,8 +632,7 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
             return;
         }
 
-        // This runs on every frame while the status stays NO_TASK_GENERATED, because the noGameNow
-        // check below returns right after it.
+        // This runs once: the status then moves on to GAME_OVER, which noGameNow also stops at.
         if (statusIs(GAME_STATUS.NO_TASK_GENERATED))
         {
             setPlayFieldToCenter();
@@ -641,6 +640,7 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
             animateBigMessage(MyTexts.inst().TextImpossibleToGenerateTask,
                                 cRed, 6,
                                 0, 1);
+            setStatus(GAME_STATUS.GAME_OVER);
         }
 
         if (noGameNow())
@@ -983,7 +983,7 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
             stat = netComm.getStatus(handler);
         }
         while (stat == NetCommunicator.COMM_STATUS.SENDING);
-        // On failure nothing is shown and the handler is not closed here.
+        // On failure nothing is shown.
         if (stat == NetCommunicator.COMM_STATUS.OK)
         {
             // This expects DATA to hold total_score and score as integer-parsable values.
@@ -996,6 +996,7 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
             TxtBigMessageGO.SetActive(false);
             StartCoroutine(flyCoinsWithScore("+" + myData.lastGameScore));
         }
+        netComm.Close(handler);
     }
 
     private IEnumerator flyCoinsWithScore(string txt)

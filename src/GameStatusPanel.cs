@@ -136,14 +136,14 @@ public class GameStatusPanel : MonoBehaviour
         // 0-2 show and 3-4 hide.
         int errorCount = rul == null ? 0 : rul.getErrorCount();
         // If errorCount exceeds the array length, n goes negative, the first loop does nothing and
-        // every heart is hidden.
+        // the second starts at 0, so every heart is hidden.
         int n = serdzeGOArr.Length - errorCount;
         for (int i = 0; i < n; i++)
         {
             serdzeGOArr[i].SetActive(true);
         }
 
-        for (int i = n; i < serdzeGOArr.Length; i++)
+        for (int i = Mathf.Max(n, 0); i < serdzeGOArr.Length; i++)
         {
             serdzeGOArr[i].SetActive(false);
         }

@@ -119,8 +119,9 @@ public class InfosPanel : MonoBehaviour {
       {
         ctrl = ArithmeticConstructorGameControllerGO.GetComponent<ArithmeticConstructorGameController>();
 
-        // Every sub-panel is switched on first, because GetComponentsInChildren skips inactive
-        // objects by default and their texts would be missed.
+        // The panel and every sub-panel are switched on first, because GetComponentsInChildren
+        // skips inactive objects by default and their texts would be missed.
+        gameObject.SetActive( true );
         FeedBackPanelGO.SetActive( true );
         TextAboutUsContentGO.SetActive( true );
         ButtonBackGO.SetActive( true );

@@ -198,12 +198,13 @@ public class MenuContainer : MonoBehaviour
                 }
 
                 // Called without the include-inactive flag, so images under hidden children keep
-                // their old colour; the panel's own image is in this set too and ends up with the
-                // element colour.
+                // their old colour; the panel's own image is in this set too and keeps the dropdown
+                // colour.
                 UnityEngine.UI.Image[] imageArr = go.GetComponentsInChildren<UnityEngine.UI.Image>();
                 foreach(UnityEngine.UI.Image image in imageArr)
                 {
-                    image.color = myData.MenuDropdownElementColor;
+                    if (image.gameObject != go)
+                        image.color = myData.MenuDropdownElementColor;
                 }
 
                 UnityEngine.UI.Toggle[] toggleArr = go.GetComponentsInChildren<UnityEngine.UI.Toggle>(true);

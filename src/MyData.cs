@@ -278,8 +278,6 @@ public class MyData
         TextLanguageArr[1] = "de";
         TextLanguageArr[2] = "ru";
         loadMyData();
-        //testweise zum Löschen aller prefs
-        PlayerPrefs.DeleteAll();
         saveMyData();
     }
 
@@ -289,6 +287,9 @@ public class MyData
         int nr = 0;
         // A missing key returns -1, so the field initialisers above stay in effect. Stored indices
         // are not range-checked against the Value arrays.
+        nr = PlayerPrefs.GetInt("errorCountIdx", -1);
+        if (nr >= 0)
+            errorCountIdx = nr;
         nr = PlayerPrefs.GetInt("undoCountIdx", -1);
         if (nr >= 0)
             undoCountIdx = nr;

@@ -105,7 +105,7 @@ public class SpriteBlockManager : MonoBehaviour
     public Vector3 getRightUpperCornerWorldCoord()
     {
         var myGO = goArr[Width - 1, Height - 1];
-        return myGO.transform.position - (myGO.transform.lossyScale / 2);
+        return myGO.transform.position + (myGO.transform.lossyScale / 2);
     }
 
     /// <summary>

@@ -100,6 +100,16 @@ public class GameTests
             Assert.True(skull.transform.position.x < skullStart.x && skull.transform.position.y > skullStart.y);
             g.Run("wait 2.5");
             Assert.False(skull.activeSelf);
+
+            // more errors than hearts
+            MyData.getMyData().errorCountIdx = 3;
+            for (int i = 0; i < 5; i++)
+            {
+                g.DragValue(value + 1, cell);
+                g.Run("wait 1.7");
+            }
+            g.Run("click GameController.initGame");
+            Assert.True(g.Find("Heart4").activeSelf);
         }
     }
 
@@ -207,6 +217,11 @@ public class GameTests
             Assert.Equal(start.y + 1, field.position.y, 3);
             g.Run("down 200 500", "move 5000 500", "up 5000 500");
             Assert.Equal(MyUtil.ScreenPosToWorldPos(Vector3.zero).x, g.Ctr.fieldMan.getLeftLowerCornerWorldCoord().x, 3);
+            g.Run("down 200 500", "move -5000 -5000", "up -5000 -5000");
+            Transform last = g.Ctr.fieldMan.get(g.Ctr.fieldMan.getWidth() - 1, g.Ctr.fieldMan.getHeight() - 1).transform;
+            Vector3 screenTop = MyUtil.ScreenPosToWorldPos(new Vector3(Screen.width, Screen.height, 0));
+            Assert.Equal(screenTop.x, last.position.x + last.lossyScale.x / 2, 3);
+            Assert.Equal(screenTop.y, last.position.y + last.lossyScale.y / 2, 3);
 
             Transform strip = g.Ctr.chooseMan.transform;
             float x = strip.position.x;
@@ -317,7 +332,7 @@ public class GameTests
                 md.gameComplexityIdx = level;
                 md.saveMyData();
                 g.Run("click GameController.initGame");
-                for (int tries = 0; tries < 3 && g.Ctr.getStatus() == GAME_STATUS.NO_TASK_GENERATED; tries++)
+                for (int tries = 0; tries < 3 && g.Ctr.getStatus() == GAME_STATUS.GAME_OVER; tries++)
                     g.Run("click GameController.initGame");
                 ArithmeticConstructorRules rul = g.Rules;
                 SpriteWithText target = g.Ctr.fieldMan.get(rul.targetCellCoord);
@@ -334,6 +349,14 @@ public class GameTests
                     target.removeIntAttr("certain_value");
                 }
             }
+
+            // nine steps can't be made within five moves
+            md.moveCountIdx = 0;
+            md.saveMyData();
+            g.Run("click GameController.initGame");
+            Assert.Contains("text TxtBigMessage: " + MyTexts.inst().TextImpossibleToGenerateTask, g.Show());
+            g.Run("wait 6.5");
+            Assert.False(g.Find("TxtBigMessage").activeSelf);
         }
     }
 }

@@ -33,7 +33,7 @@ public class MenuTests
     private static void NewGame(TestGame g, string newGame = "click GameController.initGame")
     {
         g.Run(newGame);
-        g.RunUntil(() => g.Ctr.getStatus() == GAME_STATUS.GAME || g.Ctr.getStatus() == GAME_STATUS.NO_TASK_GENERATED);
+        g.RunUntil(() => g.Ctr.getStatus() == GAME_STATUS.GAME || g.Ctr.getStatus() == GAME_STATUS.GAME_OVER);
     }
 
     // New games of the chosen type until one move (of a value on screen) can fill the marked cell.
@@ -158,7 +158,7 @@ public class MenuTests
         using TestGame again = new TestGame(prefsFile: g.PrefsFile).StartGame();
         again.Run(MENU, SETTINGS);
         Assert.Contains("text Label: Sprache", again.Show());
-        AssertSettings(again, 1, 1, 1, 2, 2, 2, 1); // the error limit is not among what loadMyData reads
+        AssertSettings(again, 1, 1, 1, 2, 1, 2, 1);
         Assert.Equal(int.MinValue, again.Rules.targetValue);
         Assert.Equal(1, again.Ctr.chooseMan.get(0, 0).getValue());
     }

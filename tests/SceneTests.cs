@@ -93,6 +93,8 @@ public class SceneTests
             reloadPrefs(g);
             Assert.Equal(1.5f, PlayerPrefs.GetFloat("curvatureFrom"));
             Assert.Equal(2.5f, PlayerPrefs.GetFloat("curvatureTo"));
+            using (new TestGame(prefsFile: g.PrefsFile).StartGame())
+                Assert.Equal(2.5f, PlayerPrefs.GetFloat("curvatureTo"));
         }
     }
 

@@ -7,7 +7,15 @@ namespace Assets.HSVPicker
 	public static class ColorPresetManager
     {
 		public static ColorPresetList Get(string listId = "default") 
-			=> new ColorPresetList(listId);
+		{
+			ColorPresetList preset;
+			if (!_presets.TryGetValue(listId, out preset))
+			{
+				preset = new ColorPresetList(listId);
+				_presets.Add(listId, preset);
+			}
+			return preset;
+		}
 
 		private static Dictionary<string, ColorPresetList> _presets = new Dictionary<string, ColorPresetList>();
 	}
