@@ -194,7 +194,7 @@ public class MenuTests
         g.Run(MENU, SETTINGS, "select PanelGameComplexityDropdown 2", "select PanelUsedNumbersDropdown 2");
         Assert.Equal(1, g.Rules.getSolutionString().Count(ch => ch == '[') - 1);
         NewGame(g, NEW_GAME);
-        if (g.Ctr.getStatus() == GAME_STATUS.NO_TASK_GENERATED)
+        if (g.Ctr.getStatus() == GAME_STATUS.GAME_OVER)
         {
             g.Run("wait 0.1");
             Assert.Contains("text TxtBigMessage: " + MyTexts.inst().TextImpossibleToGenerateTask, g.Show());
