@@ -32,7 +32,7 @@ public class GameStatusPanel : MonoBehaviour
     public GameObject statusTextGO;
     private Text statusText = null;
     
-    private Color newTagetValueColor;
+    private Color newTargetValueColor;
 
     private MyData myData = null;
     /// <summary>
@@ -99,16 +99,16 @@ public class GameStatusPanel : MonoBehaviour
         
         // The current user comes first and MyData's stored name is the fallback; a null from both
         // would throw at StartsWith below.
-        string subjectTag = ctr.UserManagerGO.GetComponent<UserManager>().getcurrentUser();
+        string userName = ctr.UserManagerGO.GetComponent<UserManager>().getcurrentUser();
 
-        if(subjectTag == null)
-            subjectTag = getMyData().USR_usr_name;
+        if(userName == null)
+            userName = getMyData().USR_usr_name;
 
         // Every name beginning with "ANONYMOUS" is shown as plain "anonymous".
-        if (subjectTag.StartsWith("ANONYMOUS"))
-            subjectTag = "anonymous";
+        if (userName.StartsWith("ANONYMOUS"))
+            userName = "anonymous";
 
-        UserTextGO.GetComponent<TextMeshProUGUI>().text = subjectTag;
+        UserTextGO.GetComponent<TextMeshProUGUI>().text = userName;
         ArithmeticConstructorRules rul = null;
 
         AbstractGame gam = ctr.currentGame;
@@ -152,8 +152,8 @@ public class GameStatusPanel : MonoBehaviour
     public void refreshTarget(ArithmeticConstructorRules rul)
     {
             int typeOfGameIdx = MyData.getMyData().typeOfGameIdx;
-            // The target is shown only for game type 0; every other type leaves the field empty.
-            if (typeOfGameIdx == 0)
+            // The target is shown only for the random-seed game type; every other type leaves the field empty.
+            if (typeOfGameIdx == (int)MyData.TYPE_OF_GAME.RANDOMSEED)
             {
                 targetNumberTextGO.GetComponent<Text>().text = "" + rul.targetValue;
             }
@@ -173,7 +173,6 @@ public class GameStatusPanel : MonoBehaviour
 
     private void setStatusText(GAME_STATUS status)
     {
-        MyData myData = getMyData();
         switch (status)
         {
             case GAME_STATUS.START: getStatusText().text = MyTexts.inst().TextStart; break;

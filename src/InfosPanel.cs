@@ -35,7 +35,7 @@ public class InfosPanel : MonoBehaviour {
   {
   }
 
-  private void ValueChaned( string msg )
+  private void ValueChanged( string msg )
   {
   }
 
@@ -46,7 +46,7 @@ public class InfosPanel : MonoBehaviour {
     // This event listener is called if user hits <Enter> or moves cursor away from the text box
     LoginInputUserGO.GetComponent<TMP_InputField>().onEndEdit.AddListener( EndEdit );
     // This event listener is called if letters are entered or deleted in the text box
-    LoginInputUserGO.GetComponent<TMP_InputField>().onValueChanged.AddListener( ValueChaned  );
+    LoginInputUserGO.GetComponent<TMP_InputField>().onValueChanged.AddListener( ValueChanged  );
   }
 
   /// <summary>

@@ -210,10 +210,10 @@ public class MenuContainer : MonoBehaviour
                 UnityEngine.UI.Toggle[] toggleArr = go.GetComponentsInChildren<UnityEngine.UI.Toggle>(true);
                 foreach(UnityEngine.UI.Toggle toggle in toggleArr)
                 {
-                    UnityEngine.UI.ColorBlock colors_1 = toggle.colors;
-                    colors_1.normalColor = myData.MenuDropdownItemColor;
-                    colors_1.selectedColor = myData.MenuDropdownItemSelectedColor;
-                    toggle.colors = colors_1;
+                    UnityEngine.UI.ColorBlock colors = toggle.colors;
+                    colors.normalColor = myData.MenuDropdownItemColor;
+                    colors.selectedColor = myData.MenuDropdownItemSelectedColor;
+                    toggle.colors = colors;
                 }
             }
             else if (go.name.StartsWith("Button"))
@@ -221,9 +221,9 @@ public class MenuContainer : MonoBehaviour
                 go.GetComponent<UnityEngine.UI.Image>().color = myData.MenuButtonColor;
 
                 UnityEngine.UI.Button btn = go.GetComponent<UnityEngine.UI.Button>();
-                UnityEngine.UI.ColorBlock colors_1 = btn.colors;
-                colors_1.highlightedColor = myData.MenuButtonColor;
-                btn.colors = colors_1;
+                UnityEngine.UI.ColorBlock colors = btn.colors;
+                colors.highlightedColor = myData.MenuButtonColor;
+                btn.colors = colors;
 
                 go.GetComponentInChildren<TextMeshProUGUI>().color = myData.MenuTextColor;
             }
@@ -365,7 +365,7 @@ public class MenuContainer : MonoBehaviour
                 else
                 {
                     // right column
-                    this.arrangeMenuElementGeometry(el, new Vector2(MenuContainer.RightColMenElAnchorMinX, MenuContainer.RightColMenElAnchorMinY), new Vector2(0.95f, MenuContainer.RightColMenElAnchorMaxY), yOffsetRight, out yOffsetNext);
+                    this.arrangeMenuElementGeometry(el, new Vector2(MenuContainer.RightColMenElAnchorMinX, MenuContainer.RightColMenElAnchorMinY), new Vector2(MenuContainer.RightColMenElAnchorMaxX, MenuContainer.RightColMenElAnchorMaxY), yOffsetRight, out yOffsetNext);
                     yOffsetRight = yOffsetNext - MenuContainer.GAP_BEETWEEN_MENU_ELEMENTS;
                 }
                 // Alternates 0 and 1, so active elements fill left, right, left, right; inactive
@@ -384,8 +384,8 @@ public class MenuContainer : MonoBehaviour
         RectTransform rect = (RectTransform)el.transform;
 
         rect.anchoredPosition = new Vector2(0.0f, yOffset);
-        rect.anchorMin = new Vector2(anchorMin.x, anchorMin.y);
-        rect.anchorMax = new Vector2(anchorMax.x, anchorMax.y);
+        rect.anchorMin = anchorMin;
+        rect.anchorMax = anchorMax;
 
         if (MyData.getMyData().SessionStatus == MyData.SESSION_STATUS.START)
         {

@@ -40,8 +40,8 @@ public class MyData
     /// The curvature animates from curvatureFrom to curvatureTo, within
     /// MIN_CURVATURE..MAX_CURVATURE.
     /// </summary>
-    public float curvatureFrom = 0f;
-    public float curvatureTo = 4f;
+    public float curvatureFrom = MIN_CURVATURE;
+    public float curvatureTo = MAX_CURVATURE;
 
     public string USR_usr_name;
     public string USR_usr_password;

@@ -213,9 +213,9 @@ public class SettingsController : MonoBehaviour
         // Options are rebuilt from MyData.TextTypeOfGameArr, so dropdown index and array index
         // stay aligned; typeOfGameIdx must lie inside that array or the lookup below throws.
         dd.options.Clear();
-        foreach (string typeOGuame in MyData.TextTypeOfGameArr)
+        foreach (string typeOfGameText in MyData.TextTypeOfGameArr)
         {
-            dd.options.Add(new TMP_Dropdown.OptionData(typeOGuame));
+            dd.options.Add(new TMP_Dropdown.OptionData(typeOfGameText));
         }
         dd.value = myData.typeOfGameIdx;
         typeOfGameChosenTMPro = typeOfGameLabelGO.GetComponent<TextMeshProUGUI>();
@@ -235,12 +235,12 @@ public class SettingsController : MonoBehaviour
 
     public void saveCurvFrom()
     {
-        TMP_InputField ikpg = GameObject.Find("InputCurvatureFrom").GetComponent<TMP_InputField>();
+        TMP_InputField inputField = GameObject.Find("InputCurvatureFrom").GetComponent<TMP_InputField>();
         try
         {
             // Accepting a comma as decimal separator and parsing with the invariant culture makes
             // "1,5" and "1.5" both give 1.5 on any device locale.
-            myData.curvatureFrom = float.Parse(ikpg.text.Replace(',', '.'), CultureInfo.InvariantCulture);
+            myData.curvatureFrom = float.Parse(inputField.text.Replace(',', '.'), CultureInfo.InvariantCulture);
         }
         catch (System.Exception e)
         {
@@ -254,10 +254,10 @@ public class SettingsController : MonoBehaviour
 
     public void saveCurvTo()
     {
-        TMP_InputField ikpg = GameObject.Find("InputCurvatureTo").GetComponent<TMP_InputField>();
+        TMP_InputField inputField = GameObject.Find("InputCurvatureTo").GetComponent<TMP_InputField>();
         try
         {
-            myData.curvatureTo = float.Parse(ikpg.text.Replace(',', '.'), CultureInfo.InvariantCulture);
+            myData.curvatureTo = float.Parse(inputField.text.Replace(',', '.'), CultureInfo.InvariantCulture);
         }
         catch (System.Exception e)
         {

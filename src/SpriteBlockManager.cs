@@ -360,10 +360,10 @@ public class SpriteBlockManager : MonoBehaviour
         {
             // Delta lies within -0.5 to 0.5 in tile units, measured from the tile centre.
             delta = new Vector3(scaled.x - x, scaled.y - y, 0);
-            GameObject lastGO = getGO(x, y);
-            if (lastGO != null)
+            GameObject tileGO = getGO(x, y);
+            if (tileGO != null)
             {
-                return lastGO.GetComponent<SpriteWithText>();
+                return tileGO.GetComponent<SpriteWithText>();
             }
         }
         delta = Vector3.zero;

@@ -37,7 +37,7 @@ public class TextProbeController : MonoBehaviour
         // each tick.
         for (int timeTick = 0; timeTick < 1000; timeTick++)
         {
-            mainFieldManager.setCommonScale(1 + (1f * timeTick) / 1000f);
+            mainFieldManager.setCommonScale(1 + timeTick / 1000f);
              for ( int x = 0; x < mainFieldManager.getWidth(); x++)
             {
                 for( int y = 0; y < mainFieldManager.getHeight(); y++)

@@ -73,19 +73,19 @@ public class UiPositionController : MonoBehaviour
         //set positions under each other
         //the gameobject of the compnent attached in the (i+1)th place will be positioned AFTER the i-th place
 
-        int lowestYPostion = 0;
+        int lowestYPosition = 0;
 
         // Enumerating a RectTransform yields its direct children in order; each is stacked below
         // the previous by its height. For example, heights 40 and 60 give y = 0, -40, -100.
         foreach (RectTransform t in this.gameObject.GetComponent<RectTransform>())
         {
-            t.anchoredPosition = new Vector2(0, lowestYPostion);
-            lowestYPostion -= (int)t.sizeDelta.y;
+            t.anchoredPosition = new Vector2(0, lowestYPosition);
+            lowestYPosition -= (int)t.sizeDelta.y;
         }
 
         // Screen size is read only once, so later resolution changes are not reflected.
-        MaxScreenYPosVector = new Vector3((float)(Screen.width / 2), (float)Screen.height, 0f);
-        MinScreenYPosVector = new Vector3((float)(Screen.width / 2), 0, 0f);
+        MaxScreenYPosVector = new Vector3(Screen.width / 2, Screen.height, 0f);
+        MinScreenYPosVector = new Vector3(Screen.width / 2, 0, 0f);
 
         // Must run before the first Update, which calls oneDropdownIsOpen; dropdowns added later
         // are not tracked.
@@ -113,8 +113,8 @@ public class UiPositionController : MonoBehaviour
             }
             else if(Input.GetMouseButton(0))
             {
-                Vector3 nowMouserScrCoord = Input.mousePosition;
-                Vector3 nowDeltaMouseScrCoords = new Vector3(0, nowMouserScrCoord.y - downMouseScrCoord.y, 0);
+                Vector3 nowMouseScrCoord = Input.mousePosition;
+                Vector3 nowDeltaMouseScrCoords = new Vector3(0, nowMouseScrCoord.y - downMouseScrCoord.y, 0);
                 // Keeps the top element's top at or above the screen top minus 10 and the lowest
                 // element's bottom at or below 10. For example, height 1000, top 1200 and bottom
                 // -300 allow -210 to 310. Min is applied last, so it wins when the panel is

@@ -127,14 +127,14 @@ namespace Assets.Scripts.UserManagement
                     Debug.Log("data ist da: " + string.Join(" ", data));
                     if (data.ContainsKey("usr_score"))
                     {
-                        object testX;
-                        if (!data.TryGetValue("usr_score", out testX))
+                        object usrScore;
+                        if (!data.TryGetValue("usr_score", out usrScore))
                         {
                             myData.currentScore = 0;
                         }
                         else
                         {
-                            if (testX == null)
+                            if (usrScore == null)
                             {
                                 myData.currentScore = 0;
                             }
@@ -170,7 +170,7 @@ namespace Assets.Scripts.UserManagement
 
                     if (netComm.getErrorMessage(communicationHandler) != null && !"".Equals(netComm.getErrorMessage(communicationHandler)))
                     {
-                        LoginDynTextMessageGO.GetComponent<TextMeshProUGUI>().text = netComm.getErrorMessage(communicationHandler).ToString();
+                        LoginDynTextMessageGO.GetComponent<TextMeshProUGUI>().text = netComm.getErrorMessage(communicationHandler);
                     }
                     else
                     {
@@ -231,17 +231,16 @@ namespace Assets.Scripts.UserManagement
                 Dictionary<string, object> response = netComm.getResponse(communicationHandler);
                 Debug.Log("Register - ok: " + MyJsonUtil.ToJson(response));
                 netComm.Close(communicationHandler);
-                MyData myD = MyData.getMyData();
-                myD.USR_usr_name = this.RegisterInputUserNameGO.GetComponent<TMP_InputField>().text;
-                myD.USR_usr_password = this.RegisterInputPasswordGO.GetComponent<TMP_InputField>().text;
+                myData.USR_usr_name = this.RegisterInputUserNameGO.GetComponent<TMP_InputField>().text;
+                myData.USR_usr_password = this.RegisterInputPasswordGO.GetComponent<TMP_InputField>().text;
                 TMP_Dropdown dropDownLang = RegisterDropdownPreferredLanguageGO.GetComponent<TMP_Dropdown>();
-                myD.USR_usr_lang = dropDownLang.options[dropDownLang.value].text;
-                myD.languageIdx = System.Array.IndexOf(MyData.TextLanguageArr, myD.USR_usr_lang);
-                currentUser = myD.USR_usr_name;
-                currentPassword = myD.USR_usr_password;
-                Debug.Log("Saving Data: usr:" + myD.USR_usr_name);
+                myData.USR_usr_lang = dropDownLang.options[dropDownLang.value].text;
+                myData.languageIdx = System.Array.IndexOf(MyData.TextLanguageArr, myData.USR_usr_lang);
+                currentUser = myData.USR_usr_name;
+                currentPassword = myData.USR_usr_password;
+                Debug.Log("Saving Data: usr:" + myData.USR_usr_name);
 
-                myD.saveMyData();
+                myData.saveMyData();
 
                 ctr.setStatus(GAME_STATUS.INIT_GAME);
 
