@@ -278,9 +278,9 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
         // This is a linear interpolation between (zoom 8, y -5) and (zoom 4, y -2.5). For example,
         // orthographicSize 6 gives (6-8)*(2.5)/(-4) = 1.25, so y = -3.75. Sizes outside 4..8
         // extrapolate and are not clamped.
-        float je_sk = (CameraGO.GetComponent<Camera>().orthographicSize - zoom_min) * (pos_max - pos_min) / (zoom_max - zoom_min);
+        float offsetFromPosMin = (CameraGO.GetComponent<Camera>().orthographicSize - zoom_min) * (pos_max - pos_min) / (zoom_max - zoom_min);
 
-        return je_sk + pos_min;
+        return offsetFromPosMin + pos_min;
     }
     // every time a new game is created or a newGame is initialized, the possible
     // values usually change
@@ -292,13 +292,13 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
         // The left border is clamped to at least -99, and the strip runs from it up to 100, so
         // countCells = 100 - left + 1. For example, a left border of -20 gives 121 cells holding
         // -20..100, and a left border of 5 gives 96 cells holding 5..100.
-        int maxAbsValue = Mathf.Max(-99, MyData.UsedNumbersLeftBorder[myData.usedNumbersIdx]);
-        int countCells = 100 - maxAbsValue + 1;
-        int maxIntPart = Mathf.Max(0, maxAbsValue);
+        int leftBorder = Mathf.Max(-99, MyData.UsedNumbersLeftBorder[myData.usedNumbersIdx]);
+        int countCells = 100 - leftBorder + 1;
+        int nonNegativeLeftBorder = Mathf.Max(0, leftBorder);
         // This is nonzero only when the left border is negative. Then the strip is shifted by
         // |left| * 1.5 (rounded) so the negative cells sit off to the left. For example, -20 gives
         // -30 and 5 gives 0.
-        int startOffsetCount = (int)Mathf.Round((maxAbsValue - maxIntPart) * COMMON_SCALE_FOR_CHOOSE_LINE);
+        int startOffsetCount = (int)Mathf.Round((leftBorder - nonNegativeLeftBorder) * COMMON_SCALE_FOR_CHOOSE_LINE);
 
         chooseMan.setCount(countCells, 1);
         chooseMan.setPosition(startOffsetCount, getChooseLineYPosition(),-1);
@@ -310,7 +310,7 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
         {
             // Cell i holds value i + left border, so the strip is ordered ascending from left to
             // right with no gaps.
-            chooseMan.get(i, 0).setValue(i + maxAbsValue);
+            chooseMan.get(i, 0).setValue(i + leftBorder);
         }
     }
 
@@ -555,13 +555,13 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
                 frameYH = pos.y;
             }
         }
-        Vector2 screenOfFrame = new Vector2((frameXL + frameXH) / 2f, (frameYL + frameYH) / 2f);
+        Vector2 frameCenter = new Vector2((frameXL + frameXH) / 2f, (frameYL + frameYH) / 2f);
         Vector3 leftLowerCornerPF = fieldMan.getLeftLowerCornerWorldCoord();
         Vector3 rightUpperCornerPF = fieldMan.getRightUpperCornerWorldCoord();
         // Both axes divide by getWidth(). This gives the correct cell-to-world mapping only when
         // the field is square, as the 39x39 play field is.
-        Vector3 posOfScreenCenter = new Vector3(leftLowerCornerPF.x + (rightUpperCornerPF.x - leftLowerCornerPF.x) * screenOfFrame.x / (float)fieldMan.getWidth(),
-            leftLowerCornerPF.y + (rightUpperCornerPF.y - leftLowerCornerPF.y) * screenOfFrame.y / (float)fieldMan.getWidth(),
+        Vector3 posOfScreenCenter = new Vector3(leftLowerCornerPF.x + (rightUpperCornerPF.x - leftLowerCornerPF.x) * frameCenter.x / fieldMan.getWidth(),
+            leftLowerCornerPF.y + (rightUpperCornerPF.y - leftLowerCornerPF.y) * frameCenter.y / fieldMan.getWidth(),
             0);
         Vector3 delta = MyUtil.ScreenPosToWorldPos(new Vector3(Screen.width / 2f, Screen.height / 2f, 0)) - posOfScreenCenter;
         Vector2 correctedDelta = new Vector2(delta.x, delta.y);
@@ -608,9 +608,9 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
         rt.GetWorldCorners(v);
         // GetWorldCorners returns bottom-left first and top-left second, so v[0] and v[1] are the
         // left corners. The lower of the two y values is used as the panel's bottom.
-        Vector3 worldUpperLeft = Camera.main.ScreenToWorldPoint(v[0]);
-        Vector3 worldUpperRight = Camera.main.ScreenToWorldPoint(v[1]);
-        float yHighPanelDown = Mathf.Min(worldUpperLeft.y, worldUpperRight.y);
+        Vector3 worldBottomLeft = Camera.main.ScreenToWorldPoint(v[0]);
+        Vector3 worldTopLeft = Camera.main.ScreenToWorldPoint(v[1]);
+        float yHighPanelDown = Mathf.Min(worldBottomLeft.y, worldTopLeft.y);
         if (coord.y > yHighPanelDown)
         {
             fieldDelta = Vector3.zero;
@@ -636,9 +636,8 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
         if (statusIs(GAME_STATUS.NO_TASK_GENERATED))
         {
             setPlayFieldToCenter();
-            Color cRed = Color.red;
             animateBigMessage(MyTexts.inst().TextImpossibleToGenerateTask,
-                                cRed, 6,
+                                Color.red, 6,
                                 0, 1);
             setStatus(GAME_STATUS.GAME_OVER);
         }
@@ -924,7 +923,7 @@ public class ArithmeticConstructorGameController : MonoBehaviour {
 
     private IEnumerator sendFeedBackCOR()
     {
-        UnityEngine.UI.Text feedbackText = InputFieldFeedBackTextGO.GetComponent<UnityEngine.UI.Text>(); ;
+        UnityEngine.UI.Text feedbackText = InputFieldFeedBackTextGO.GetComponent<UnityEngine.UI.Text>();
         string fdbText = feedbackText.text;
         Dictionary<string, object> logData = new Dictionary<string, object>();
         logData.Add("text", fdbText);
