@@ -140,7 +140,7 @@ public class ArithmeticConstructorRules
         // ((1,0),(1,1),(0,1),(-1,1)) and -1 for the four opposite ones. Forward lines add the
         // middle cell and backward lines subtract it, so reading one line in both directions gives
         // the same relation.
-        int thirdOrFib = (xDir >= 0 && yDir >= 0) || (xDir < 0 && yDir > 0) ? 1 : -1;
+        int sign = (xDir >= 0 && yDir >= 0) || (xDir < 0 && yDir > 0) ? 1 : -1;
 
         int x1 = x + xDir;
         int y1 = y + yDir;
@@ -175,7 +175,7 @@ public class ArithmeticConstructorRules
             }
             return CELL_STATUS.FREE_TO_FILL;
         }
-        int expectedValue = left + (thirdOrFib * middle);
+        int expectedValue = left + (sign * middle);
 
         // A derived value agreeing with a stored certain value is still accepted. A different one
         // is a CONFLICT.
@@ -207,15 +207,15 @@ public class ArithmeticConstructorRules
     public CELL_STATUS checkOneLineValue2(int x, int y, int xDir, int yDir, out int filledValue, out SpriteWithText checkedSWT, out int fillingType)
     {
         checkedSWT = null;
-        int thirdOrFib = (xDir >= 0 && yDir >= 0) || (xDir < 0 && yDir > 0) ? 1 : -1;
+        int sign = (xDir >= 0 && yDir >= 0) || (xDir < 0 && yDir > 0) ? 1 : -1;
 
         int x1 = x + xDir;
         int y1 = y + yDir;
         int x2 = x + 2 * xDir;
         int y2 = y + 2 * yDir;
 
-        int x1Dir = x - xDir;
-        int y1Dir = y - yDir;
+        int xPrev = x - xDir;
+        int yPrev = y - yDir;
 
         checkedSWT = sbm.get(x1, y1);
         int currVal = checkedSWT.getValue();
@@ -231,11 +231,11 @@ public class ArithmeticConstructorRules
 
         int leftValue = getValue(x, y); // left side
         int rightValue = getValue(x2, y2);
-        int middle0Value = getValue(x1Dir, y1Dir);
+        int prevValue = getValue(xPrev, yPrev);
 
         // At least (x,y) and one of the two outer neighbours must hold values before anything can
         // be derived.
-        if (leftValue == int.MinValue || (middle0Value == int.MinValue && rightValue == int.MinValue))
+        if (leftValue == int.MinValue || (prevValue == int.MinValue && rightValue == int.MinValue))
         {
             fillingType = 0;
             if (filledValue != int.MinValue)
@@ -247,8 +247,8 @@ public class ArithmeticConstructorRules
 
         // Both derivations are inverted forms of the rule in checkOneLineValue3. Example going
         // right: prev=2, left=3 gives 2+3=5, and left=3, right=8 gives 8-3=5.
-        int expectedValue0 = middle0Value != int.MinValue ? middle0Value + (leftValue * thirdOrFib) : int.MinValue;
-        int expectedValue1 = rightValue != int.MinValue ? (rightValue - leftValue) * thirdOrFib : int.MinValue;
+        int expectedValue0 = prevValue != int.MinValue ? prevValue + (leftValue * sign) : int.MinValue;
+        int expectedValue1 = rightValue != int.MinValue ? (rightValue - leftValue) * sign : int.MinValue;
 
         if (expectedValue0 == int.MinValue)
         {
@@ -325,7 +325,6 @@ public class ArithmeticConstructorRules
         seedValueLst = new();
 
 
-        MyData myData = MyData.getMyData();
         int minSeedVal = MyData.MinSeedValue[myData.usedNumbersIdx];
         int maxSeedVal = MyData.MaxSeedValue[myData.usedNumbersIdx];
 
@@ -527,7 +526,7 @@ public class ArithmeticConstructorRules
     /// </summary>
     /// <param name="x"></param>
     /// <param name="y"></param>
-    public void setReadonlyForNeighbourgood(int x, int y) {
+    public void setReadonlyForNeighbourhood(int x, int y) {
         // Every cell within two steps of the changed cell along the eight lines is rechecked. The
         // rule links cells up to two steps apart, so any of them may have become certain,
         // conflicting or free.
@@ -619,38 +618,38 @@ public class ArithmeticConstructorRules
         int y = swt.getIntAttr("y") - sbm.getCenter().y;
         int targetValue = swt.getIntAttr("certain_value");
         bool isRecursive = false;
-        bool isDiagonal = false;
+        bool stepsAlongX = false;
         bool isFibo = false;
         if (x > 1 && ((y == 0) || (y == 1) || (x == y)))
         {
             isFibo = true;
             isRecursive = true;
-            isDiagonal = true;
+            stepsAlongX = true;
         }
         else if (y > 1 && ((x == 0) || (x == 1) || (x == 1 - y)))
         {
             isFibo = true;
             isRecursive = true;
-            isDiagonal = false;
+            stepsAlongX = false;
         }
         else if (x < 0 && ((y == 0) || (y == 1) || (x == y)))
         {
             isFibo = true;
             isRecursive = false;
-            isDiagonal = true;
+            stepsAlongX = true;
         }
         else if (y < 0 && ((x == 0) || (x == 1) || (x == 1 - y)))
         {
             isFibo = true;
             isRecursive = false;
-            isDiagonal = false;
+            stepsAlongX = false;
         }
         if (!isFibo)
         {
             return false;
         }
         // number of steps, but keep negativ sign!
-        int steps = (isDiagonal ? x : y);
+        int steps = (stepsAlongX ? x : y);
         if (steps < 0)
         {
             // transform the number to the counter part, by formula: ... -4,-3,-2,-1,1,2 ...
@@ -770,7 +769,7 @@ public class ArithmeticConstructorRules
             // by it.
             swt.setValue(value).setIntAttr("readonly", 1).setColor(myData.OccupiedCellColor).setIntAttr("order", moveHistory.Count);
             moveHistory.Add(new Vector2Int(x, y));
-            setReadonlyForNeighbourgood(x, y);
+            setReadonlyForNeighbourhood(x, y);
             if (TargetExists(typeOfGame))
             {
                 SpriteWithText targetSwt = sbm.get(targetCellCoord);
@@ -870,7 +869,7 @@ public class ArithmeticConstructorRules
         sbm.get(lastMove).removeValue().setColor(myData.FreeCellColor).removeIntAttr("readonly");
         // Neighbours are re-evaluated after clearing, so conflicts caused only by the undone value
         // are released.
-        setReadonlyForNeighbourgood(lastMove.x, lastMove.y);
+        setReadonlyForNeighbourhood(lastMove.x, lastMove.y);
         if (TargetExists(typeOfGame))
         {
             // The target colour is restored in case the undone move was the target cell.

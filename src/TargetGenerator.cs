@@ -110,8 +110,6 @@ class TargetGenerator
         {
             CRITERIA crit = activeCriteriaLst[i];
             float[] critParams = criteriaParamLst[i];
-            int xFromCenter = swt.getIntAttr( "x");
-            int yFromCenter = swt.getIntAttr( "y");
             int targetValue = swt.getIntAttr( "certain_value");
             switch (crit)
             {
@@ -151,10 +149,10 @@ class TargetGenerator
                     {
                         solutionList = rules.getSolutionAsList(swt);
                     }
-                    float avgCP = rules.getAverageSolutionCurvature(solutionList);
+                    float avgCurvature = rules.getAverageSolutionCurvature(solutionList);
                     // Written as negated comparisons so a NaN average curvature fails the check
                     // instead of passing.
-                    if( !(avgCP >= critParams[0]) || !(avgCP <= critParams[1]))
+                    if( !(avgCurvature >= critParams[0]) || !(avgCurvature <= critParams[1]))
                     {
                         return MATCH_RESULT.NO_MATCH;
                     }
@@ -299,8 +297,6 @@ class TargetGenerator
     /// </summary>
     private bool doMoveRecalcList( List<SpriteWithText> candidateList, SpriteWithText swt)
     {
-        int xCenter = sbm.getCenter().x;
-        int yCenter = sbm.getCenter().y;
         // Removed first so the played cell is never picked again, even when false is returned.
         candidateList.Remove(swt);
         int xm = swt.getIntAttr("x");
@@ -318,10 +314,8 @@ class TargetGenerator
         }
 
         int cval = swt.getIntAttr("certain_value");
-        int orderNr;
         // order records the sequence in which cells were played.
-        swt.setValue(cval).setIntAttr("readonly", 1).setIntAttr("order", orderNr = ++moveOrder);
-        int val = swt.getValue();
+        swt.setValue(cval).setIntAttr("readonly", 1).setIntAttr("order", ++moveOrder);
         // jetzt alle Richtungsmoeglichkeiten entdecken in die naechste Beischriftung
         Vector3Int[] dirArr = rules.directionToSignArr;
         for (int i = 0; i < dirArr.Length; i++)
@@ -329,10 +323,10 @@ class TargetGenerator
             Vector3Int dir = dirArr[i];
             int valueC;
             SpriteWithText swtc;
-            int whoWins;
-            // Two-cell line check: whoWins says which end gets the derived value, and the source
+            int fillingType;
+            // Two-cell line check: fillingType says which end gets the derived value, and the source
             // pair is recorded to match.
-            ArithmeticConstructorRules.CELL_STATUS stat = rules.checkOneLineValue2(xm, ym, dir.x, dir.y, out valueC, out swtc, out whoWins);
+            ArithmeticConstructorRules.CELL_STATUS stat = rules.checkOneLineValue2(xm, ym, dir.x, dir.y, out valueC, out swtc, out fillingType);
             if (stat == ArithmeticConstructorRules.CELL_STATUS.CONFLICT)
             {
                 swtc.setIntAttr("conflict", 1).setIntAttr("readonly", 1).removeIntAttr("certain_value");
@@ -351,7 +345,7 @@ class TargetGenerator
             }
             else if (stat == ArithmeticConstructorRules.CELL_STATUS.CERTAIN_TO_FILL)
             {
-                if (whoWins == 1)
+                if (fillingType == 1)
                 {
                     SpriteWithText src1 = sbm.get(xm, ym);
                     SpriteWithText src2 = sbm.get(xm + 2 * dir.x, ym + 2 * dir.y);
@@ -362,7 +356,7 @@ class TargetGenerator
                         usedSwtLst.Add(swtc);
                     }
                 }
-                else if (whoWins == 2)
+                else if (fillingType == 2)
                 {
                     SpriteWithText src1 = sbm.get(xm - dir.x, ym - dir.y);
                     SpriteWithText src2 = sbm.get(xm, ym);
@@ -377,7 +371,7 @@ class TargetGenerator
 
             // Three-cell check in the same direction; it runs even after the two-cell result and
             // can overwrite swtc's marks.
-            stat = rules.checkOneLineValue3(xm, ym, dir.x, dir.y, out valueC, out swtc, out whoWins);
+            stat = rules.checkOneLineValue3(xm, ym, dir.x, dir.y, out valueC, out swtc, out fillingType);
             if (stat == ArithmeticConstructorRules.CELL_STATUS.CONFLICT)
             {
                 swtc.setIntAttr("conflict", 1).setIntAttr("readonly", 1).removeIntAttr("certain_value");
@@ -394,7 +388,7 @@ class TargetGenerator
                     usedSwtLst.Add(swtc);
                 }
             }
-            else if (stat == ArithmeticConstructorRules.CELL_STATUS.CERTAIN_TO_FILL && whoWins != 0)
+            else if (stat == ArithmeticConstructorRules.CELL_STATUS.CERTAIN_TO_FILL && fillingType != 0)
             {
                 SpriteWithText src1 = sbm.get(xm, ym);
                 SpriteWithText src2 = sbm.get(xm + dir.x, ym + dir.y);
@@ -643,8 +637,6 @@ class TargetGenerator
             int complexity = 1;
             List<SpriteWithText> candidateList = new List<SpriteWithText>();
             List<SpriteWithText> neighbourLst;
-            int xCenter = sbm.getCenter().x;
-            int yCenter = sbm.getCenter().y;
             // set actual certain values if available
             setCertainValuesFromCoordList( rules.seedCellCoordLst);
             // important to avoid target on borders
@@ -704,7 +696,7 @@ class TargetGenerator
                                   .setColor( myData.TargetCellColor); // red target mark on board
                         // The target's neighbourhood and the seed are restored only after
                         // clearAllUsedSwt, so they are not wiped.
-                        rules.setReadonlyForNeighbourgood(swtToCheck.getIntAttr("x"), swtToCheck.getIntAttr("y"));
+                        rules.setReadonlyForNeighbourhood(swtToCheck.getIntAttr("x"), swtToCheck.getIntAttr("y"));
 
                         rules.initMeasures();
                         rules.restoreExistingSeed();
@@ -720,8 +712,7 @@ class TargetGenerator
                         break;
                     }
                     // A rejected candidate is played and its derived cells feed the next pick.
-                    bool refreshGameFieldNeeded = doMoveRecalcList( candidateList, swtToCheck);
-                    if( !refreshGameFieldNeeded)
+                    if( !doMoveRecalcList( candidateList, swtToCheck))
                     {
                         Debug.Log( "no solution possible");
                         repeatShallowAndAgain = false;

@@ -286,7 +286,7 @@ public class GameTests
             f.get(11, 10).setValue(3);
             f.get(12, 8).setValue(1);
             f.get(12, 9).setValue(1);
-            rul.setReadonlyForNeighbourgood(12, 9);
+            rul.setReadonlyForNeighbourhood(12, 9);
             Assert.True(f.get(12, 10).containsIntAttr("conflict"));
             Assert.Equal(MyData.getMyData().ConflictCellColor, f.get(12, 10).getColor());
             Assert.Equal(GAME_STATUS.MOVE_NOT_ALLOWED, rul.doMove(12, 10, 5));
@@ -315,7 +315,7 @@ public class GameTests
             Assert.Equal(0, v);
             MyData.getMyData().usedNumbersIdx = 2;
             Assert.Equal(ArithmeticConstructorRules.CELL_STATUS.UNUSABLE, rul.checkOneLineValue3(11, 10, -1, 0, out v, out c, out type));
-            rul.setReadonlyForNeighbourgood(11, 10);
+            rul.setReadonlyForNeighbourhood(11, 10);
             Assert.True(f.get(9, 10).containsIntAttr("negativ"));
         }
     }
